@@ -3,7 +3,7 @@ using System;
 using System.Net;
 using System.Windows;
 using System.Windows.Controls;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using LANVETEC.Common.Constant;
 using LANVETEC.ViewModel;
 using LANVETEC.Service;
@@ -64,8 +64,8 @@ namespace LANVETEC
             }
             else
             {
-                // A lost network is handled only while the status is NOTCONNECTED.
-                if(!e.IsConnected && ConnectionHandler.Instance.ConnectStatus == ConnectionStatus.NOTCONNECTED)
+                // A lost network is handled only while the unit is connected.
+                if(!e.IsConnected && ConnectionHandler.Instance.ConnectStatus == ConnectionStatus.CONNECTED)
                 {
                     Application.Current.Dispatcher.Invoke((Action)(() => {
                     ServiceLocator.Current.GetInstance<MainPageViewModel>().DisconnectFromUnit();

@@ -8,7 +8,7 @@ using System.Windows.Markup;
 using LANVETEC.Common.Constant;
 using LANVETEC.Helpers.Convertors;
 using System.Windows.Navigation;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 namespace LANVETEC
 {

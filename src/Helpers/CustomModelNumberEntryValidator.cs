@@ -31,7 +31,7 @@ namespace LANVETEC.Helpers
                 OpacityButton = 0.1;
                 ConfigureUnit.Instance.Desired.EntryValid = true;
                 ConfigureUnit.Instance.Desired.IsEntryEmpty = true;
-                Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<ConfigureUnit>().ValidationConfigUnitSettings("Toggle");
+                CommonServiceLocator.ServiceLocator.Current.GetInstance<ConfigureUnit>().ValidationConfigUnitSettings("Toggle");
                 return new ValidationResult(true, null);
             }
 

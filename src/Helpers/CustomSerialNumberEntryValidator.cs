@@ -1,5 +1,5 @@
 using LANVETEC.ViewModel;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;

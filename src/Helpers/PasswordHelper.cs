@@ -1,5 +1,5 @@
 using LANVETEC.ViewModel;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Controls;

@@ -3,7 +3,6 @@
 namespace LANVETEC.PopUp
 {
     using Common.Constant;
-    using ResourceLoader = Properties.Resources;
     using System.Windows;
     using System.Windows.Input;
 

@@ -219,7 +219,7 @@ namespace LANVETEC.Service {
             // before MonitorTimer is read.
             if (HPCDataTransfer.Instance == null)
             {
-                HPCDataTransfer.Instance = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<ViewModel.HPCDataTransfer>();
+                HPCDataTransfer.Instance = CommonServiceLocator.ServiceLocator.Current.GetInstance<ViewModel.HPCDataTransfer>();
             }
             // With the monitor flag off, this returns false and the timer is disposed. During test
             // mode it returns true without drifting anything. Otherwise the result of UpdateValues
@@ -641,8 +641,7 @@ namespace LANVETEC.Service {
                                 // Layout of the 95 bytes: 0 test mode; 2, 3, 6, 7 and 9 are Lp,
                                 // Hrp, Cs1, Cs2 and Rv as 0 or 1; 14 and 15 the blower value; 23
                                 // to 29 the seven fault bytes; 30 the mode ID; 37 to 62 the timer
-                                // pairs. Bytes 55 and 56 stay zero because timerLPS_FLT is not
-                                // sent here.
+                                // pairs.
                                 byte[] array12 = new byte[95];
                                 array12[0] = (byte)(testMode ? 1 : 0);
                                 array12[2] = (byte)(Lp ? 1 : 0);
@@ -688,15 +687,18 @@ namespace LANVETEC.Service {
                                 bytes = BitConverter.GetBytes(this.timerASC);
                                 array12[47] = bytes[1];
                                 array12[48] = bytes[0];
-                                bytes = BitConverter.GetBytes(this.timerFZC_TRIP);
+                                bytes = BitConverter.GetBytes(this.timerLPS_FLT);
                                 array12[49] = bytes[1];
                                 array12[50] = bytes[0];
-                                bytes = BitConverter.GetBytes(this.timerFZE_TRIP);
+                                bytes = BitConverter.GetBytes(this.timerFZC_TRIP);
                                 array12[51] = bytes[1];
                                 array12[52] = bytes[0];
-                                bytes = BitConverter.GetBytes(this.timerHRP);
+                                bytes = BitConverter.GetBytes(this.timerFZE_TRIP);
                                 array12[53] = bytes[1];
                                 array12[54] = bytes[0];
+                                bytes = BitConverter.GetBytes(this.timerHRP);
+                                array12[55] = bytes[1];
+                                array12[56] = bytes[0];
                                 bytes = BitConverter.GetBytes(this.timerLLWP);
                                 array12[57] = bytes[1];
                                 array12[58] = bytes[0];
@@ -1301,9 +1303,9 @@ namespace LANVETEC.Service {
                 // AutoReset is on by default, so without this Dispose the message would come back
                 // every 20 minutes.
                 TestModeTimer.Dispose();
-                Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<MainPageViewModel>().OpacityLiveMoitor = 0.3;
-                Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<ConnectionHandler>().FrameOpacity = 0.3;
-                Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<ConnectionHandler>().OpacityBreadcrumb = 0.3;
+                CommonServiceLocator.ServiceLocator.Current.GetInstance<MainPageViewModel>().OpacityLiveMoitor = 0.3;
+                CommonServiceLocator.ServiceLocator.Current.GetInstance<ConnectionHandler>().FrameOpacity = 0.3;
+                CommonServiceLocator.ServiceLocator.Current.GetInstance<ConnectionHandler>().OpacityBreadcrumb = 0.3;
                 Window currentWindow = null;
                 foreach (Window window in Application.Current.Windows)
                 {
@@ -1314,23 +1316,23 @@ namespace LANVETEC.Service {
                     {
                         if (window.GetType().Name == "ProgressPopUp")
                         {
-                            Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<UnitInformationViewModel>().WindowOpacity = 0.8;
+                            CommonServiceLocator.ServiceLocator.Current.GetInstance<UnitInformationViewModel>().WindowOpacity = 0.8;
                         }
                         else if (window.GetType().Name == "UserGuide")
                         {
-                            Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<UserGuideViewModel>().WindowOpacity = 0.8;
+                            CommonServiceLocator.ServiceLocator.Current.GetInstance<UserGuideViewModel>().WindowOpacity = 0.8;
                         }
                         else if (window.GetType().Name == "LegalInformationPopup")
                         {
-                            Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<SplashScreenViewModel>().WindowOpacity = 0.8;
+                            CommonServiceLocator.ServiceLocator.Current.GetInstance<SplashScreenViewModel>().WindowOpacity = 0.8;
                         }
                         currentWindow = window;
                     }
                 }
 
-                var result = CustomMessageBox.Show("Test mode", "Test Mode Timer Has Been Elapsed", MessageBoxButton.OK, width: 150, height: 20);
-                Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<HPCDataTransfer>().IsVisibleBoxOff = System.Windows.Visibility.Visible;
-                Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<HPCDataTransfer>().IsVisibleBoxOn = System.Windows.Visibility.Collapsed;
+                var result = CustomMessageBox.Show("Test mode", "Test Mode Timer Has Been Elapsed", MessageBoxButton.OK, popupheight: 150, titleFontsize: 20);
+                CommonServiceLocator.ServiceLocator.Current.GetInstance<HPCDataTransfer>().IsVisibleBoxOff = System.Windows.Visibility.Visible;
+                CommonServiceLocator.ServiceLocator.Current.GetInstance<HPCDataTransfer>().IsVisibleBoxOn = System.Windows.Visibility.Collapsed;
                 // Only the view-model flag is cleared. This handler leaves the service's own
                 // testMode field unchanged.
                 HPCDataTransfer.Instance.TestMode = false;
@@ -1342,23 +1344,23 @@ namespace LANVETEC.Service {
                     {
                         if (currentWindow.GetType().Name == "ProgressPopUp")
                         {
-                            Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<UnitInformationViewModel>().WindowOpacity = 1;
+                            CommonServiceLocator.ServiceLocator.Current.GetInstance<UnitInformationViewModel>().WindowOpacity = 1;
                         }
                         else if (currentWindow.GetType().Name == "UserGuide")
                         {
-                            Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<UserGuideViewModel>().WindowOpacity = 1;
+                            CommonServiceLocator.ServiceLocator.Current.GetInstance<UserGuideViewModel>().WindowOpacity = 1;
                         }
                         else if (currentWindow.GetType().Name == "LegalInformationPopup")
                         {
-                            Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<SplashScreenViewModel>().WindowOpacity = 1;
+                            CommonServiceLocator.ServiceLocator.Current.GetInstance<SplashScreenViewModel>().WindowOpacity = 1;
                         }
                         currentWindow.Opacity = 1;
                     }
                     else
                     {
-                        Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<MainPageViewModel>().OpacityLiveMoitor = 1;
-                        Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<ConnectionHandler>().FrameOpacity = 1;
-                        Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<ConnectionHandler>().OpacityBreadcrumb = 1;
+                        CommonServiceLocator.ServiceLocator.Current.GetInstance<MainPageViewModel>().OpacityLiveMoitor = 1;
+                        CommonServiceLocator.ServiceLocator.Current.GetInstance<ConnectionHandler>().FrameOpacity = 1;
+                        CommonServiceLocator.ServiceLocator.Current.GetInstance<ConnectionHandler>().OpacityBreadcrumb = 1;
                     }
                 }
             }));

@@ -8,7 +8,7 @@ using LANVETEC.ViewModel;
 using LANVETEC.View.CustomControls;
 using System.Windows.Threading;
 using GalaSoft.MvvmLight.Command;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 namespace LANVETEC.View
 {

@@ -4,7 +4,7 @@ using System.Windows;
 using System.Windows.Navigation;
 using LANVETEC.Common.Constant;
 using LANVETEC.ViewModel;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 namespace LANVETEC.View
 {

@@ -1,7 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using LANVETEC.ViewModel;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System.Windows.Input;
 
 namespace LANVETEC.View

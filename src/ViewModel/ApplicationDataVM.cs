@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Net.NetworkInformation;
 using LANVETEC.Common.Constant;
-using SimpleWifi;
 
 
 namespace LANVETEC.ViewModel

@@ -1,6 +1,5 @@
-using LANVETEC.Core;
 using LANVETEC.View.CustomControls;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System;
 using System.Linq;
 

@@ -8,7 +8,7 @@ using LANVETEC.View.CustomControls;
 using LANVETEC.View.Popups;
 using BRIVONOR_Tablet_App.Model;
 using GalaSoft.MvvmLight.Messaging;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -21,7 +21,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
-using static LANVETEC.SystemMessage;
 
 namespace LANVETEC.ViewModel
 {
@@ -1528,7 +1527,7 @@ namespace LANVETEC.ViewModel
 
         private ECPFrameService GenerateWriteMessage(HPCConfigCode code, byte[] payload)
         {
-            return ECPFrameService.GenerateWriteMessage(code, payload);
+            return ECPFrameService.GenerateWriteMessage(code, payload, 500, 1);
         }
 
         private void AddUpdateMessage(ECPFrameService message)
@@ -1547,11 +1546,11 @@ namespace LANVETEC.ViewModel
         /// </summary>
         public void RetrieveData()
         {
-            ConnectionHandler.Instance.SendRequest(HPCConfigCode.SERIAL_NUM);
-            ConnectionHandler.Instance.SendRequest(HPCConfigCode.MODEL_NUM);
-            ConnectionHandler.Instance.SendRequest(HPCConfigCode.BUNCH_CONFIG);
-            ConnectionHandler.Instance.SendRequest(HPCConfigCode.SYS_DATE);
-            ConnectionHandler.Instance.SendRequest(HPCConfigCode.SYS_TIME);
+            ConnectionHandler.Instance.SendRequest(HPCConfigCode.SERIAL_NUM, 1000, 3);
+            ConnectionHandler.Instance.SendRequest(HPCConfigCode.MODEL_NUM, 1000, 3);
+            ConnectionHandler.Instance.SendRequest(HPCConfigCode.BUNCH_CONFIG, 1000, 3);
+            ConnectionHandler.Instance.SendRequest(HPCConfigCode.SYS_DATE, 1000, 3);
+            ConnectionHandler.Instance.SendRequest(HPCConfigCode.SYS_TIME, 1000, 3);
         }
 
         private bool GetTimeChanges()
@@ -1870,7 +1869,7 @@ namespace LANVETEC.ViewModel
                                 // Requests the current run time so the confirmation can show it;
                                 // the reply sets compressorRuntime. Delay runs without being
                                 // awaited, so the command returns at once.
-                                ConnectionHandler.Instance.SendRequest(HPCConfigCode.LRT_REFRIG);
+                                ConnectionHandler.Instance.SendRequest(HPCConfigCode.LRT_REFRIG, 1000, 3);
                                 Delay();
                             }
                             else

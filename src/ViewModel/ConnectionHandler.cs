@@ -11,7 +11,7 @@ namespace LANVETEC.ViewModel
     using System.Windows.Media;
 
     using Plugin.Connectivity;
-    using Microsoft.Practices.ServiceLocation;
+    using CommonServiceLocator;
     using Model;
     using View;
     using View.Popups;

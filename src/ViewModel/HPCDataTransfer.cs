@@ -5,7 +5,7 @@ using LANVETEC.Model;
 using LANVETEC.Service;
 using LANVETEC.View;
 using LANVETEC.View.Popups;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using OxyPlot;
 using System;
 using System.Collections.Generic;

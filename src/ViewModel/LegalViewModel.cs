@@ -1,7 +1,7 @@
 using LANVETEC.Helpers;
 using LANVETEC.View;
 using LANVETEC.View.ReusableComponents;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System;
 using System.Windows;
 using System.Windows.Media;

@@ -5,7 +5,7 @@ using LANVETEC.View;
 using LANVETEC.View.Popups;
 using LANVETEC.View.ReusableComponents;
 using GalaSoft.MvvmLight;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Plugin.Connectivity;
 using Plugin.Connectivity.Abstractions;
 using System;
@@ -1683,7 +1683,7 @@ namespace LANVETEC.ViewModel
             // and headers. DEMOMODE goes through NavigatToPage, which clears the history and
             // resets the underlines. Any other status shows the error strip and, unless the call
             // came from startup, also opens the connection guide.
-            if (ConnectionHandler.Instance.ConnectStatus == ConnectionStatus.CONNECT)
+            if (ConnectionHandler.Instance.ConnectStatus == ConnectionStatus.CONNECTED)
             {
                 // The navigator is called directly, so the history is kept and the header
                 // underlines stay as they are.
@@ -1812,7 +1812,7 @@ namespace LANVETEC.ViewModel
                             HeaderUnderline = Visibility.Visible;
                             // The diagram is prepared after navigation, so the Live Monitor page
                             // is already current when the data transfer is triggered.
-                            ServiceLocator.Current.GetInstance<HPCDataTransfer>().DiagramPage();
+                            ServiceLocator.Current.GetInstance<HPCDataTransfer>().DiagramPage(null);
                             EnableHeaderNavigation = true;
                             EnableButtonAndHeader();
                         }
@@ -2079,7 +2079,7 @@ namespace LANVETEC.ViewModel
                         // Without an active connection, demo mode starts directly. With one, the
                         // user must confirm, and the live connection is disconnected before demo
                         // mode starts.
-                        if (ConnectionHandler.Instance.ConnectStatus != ConnectionStatus.CONNECT)
+                        if (ConnectionHandler.Instance.ConnectStatus != ConnectionStatus.CONNECTED)
                         {
                             _connectionHandlerViewModel.StartDemoMode();
                             HeaderText = "";

@@ -4,7 +4,7 @@ using LANVETEC.Model;
 using LANVETEC.Service.FileOperation;
 using LANVETEC.View;
 using LANVETEC.View.Popups;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System;
 using System.Collections.Generic;
 using System.Linq;

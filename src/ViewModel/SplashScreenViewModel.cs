@@ -1,16 +1,13 @@
-using LANVETEC.Common.Resources;
 using LANVETEC.Helpers;
-using LANVETEC.MainPage;
 using LANVETEC.Service.FileOperation;
 using LANVETEC.View;
 using LANVETEC.View.Popups;
 using LANVETEC.View.ReusableComponents;
 using LANVETEC.ViewModel;
 using LANVETEC.Common.Constant;
-using LANVETEC.Common.Logger;
 using LANVETEC.SplashScreenWindow;
 using GalaSoft.MvvmLight;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System;
 using System.Diagnostics;
 using System.Net.NetworkInformation;
@@ -19,7 +16,6 @@ using System.Runtime.Remoting.Messaging;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Media;
-using static LANVETEC.MainViewModel;
 
 namespace LANVETEC.ViewModel
 {

@@ -232,9 +232,9 @@ namespace LANVETEC.ViewModel
                     ((Window)obj).Close();
                     // When the guide was opened over the main window, the main page, breadcrumb
                     // and frame are returned to full opacity (1).
-                    Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<MainPageViewModel>().OpacityLiveMoitor = 1;
-                    Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<ConnectionHandler>().OpacityBreadcrumb = 1;
-                    Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<ConnectionHandler>().FrameOpacity = 1;
+                    CommonServiceLocator.ServiceLocator.Current.GetInstance<MainPageViewModel>().OpacityLiveMoitor = 1;
+                    CommonServiceLocator.ServiceLocator.Current.GetInstance<ConnectionHandler>().OpacityBreadcrumb = 1;
+                    CommonServiceLocator.ServiceLocator.Current.GetInstance<ConnectionHandler>().FrameOpacity = 1;
                 }
             }
             catch(Exception )
@@ -248,7 +248,7 @@ namespace LANVETEC.ViewModel
         public bool _isUserGuideShowFromExtendedMenu { get; private set; }
         public void GoToPreviousPage()
         {
-            Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<MainPageViewModel>().NavigatToPage("Back");
+            CommonServiceLocator.ServiceLocator.Current.GetInstance<MainPageViewModel>().NavigatToPage("Back");
         }
         /// <summary>
         /// History is cleared before navigating, so "Back" cannot return into the guide. The header
@@ -258,9 +258,9 @@ namespace LANVETEC.ViewModel
         {
             _navigatorInstance.ClearHistory();
             _navigatorInstance.NavigateTo("Main Page");
-            Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<MainPageViewModel>().EnableButtonAndHeader();
-            Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<MainPageViewModel>().HeaderText = "";
-            Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<MainPageViewModel>().Header2Text = "";
+            CommonServiceLocator.ServiceLocator.Current.GetInstance<MainPageViewModel>().EnableButtonAndHeader();
+            CommonServiceLocator.ServiceLocator.Current.GetInstance<MainPageViewModel>().HeaderText = "";
+            CommonServiceLocator.ServiceLocator.Current.GetInstance<MainPageViewModel>().Header2Text = "";
         }
         /// <summary>
         /// This is async void, so callers continue before the file is written. The string has three

@@ -1,7 +1,7 @@
 using LANVETEC.Interface;
 using LANVETEC.Services;
 using GalaSoft.MvvmLight.Ioc;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 namespace LANVETEC.ViewModel
 {

@@ -5,7 +5,6 @@ using System.Windows.Media;
 using LANVETEC.Common.Constant;
 using LANVETEC.Helpers;
 using LANVETEC.ViewModel;
-using Plugin.Connectivity;
 
 namespace LANVETEC.View.CustomControls
 {

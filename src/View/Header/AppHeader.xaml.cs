@@ -3,7 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using LANVETEC.Model;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using LANVETEC.ViewModel;
 
 namespace LANVETEC.View.Header

@@ -1,6 +1,6 @@
 using LANVETEC.ViewModel;
 
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System.Windows;
 using System.Windows.Input;
 

@@ -2,7 +2,7 @@ using System.Windows;
 using System.Windows.Input;
 using LANVETEC.ViewModel;
 using GalaSoft.MvvmLight.Messaging;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 namespace LANVETEC.View.Popups
 {

@@ -1,10 +1,9 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using LANVETEC.Common.Constant;
 using LANVETEC.ViewModel;
-using LANVETEC.Common.EnumFile.Connectivity;
 
 namespace LANVETEC.View.Popups
 {

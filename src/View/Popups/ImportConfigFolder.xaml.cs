@@ -1,9 +1,8 @@
 using System.Windows;
 using System.Windows.Input;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using LANVETEC.Common.Constant;
 using LANVETEC.ViewModel;
-using LANVETEC.Common.EnumFile.Connectivity;
 
 namespace LANVETEC.View.Popups
 {

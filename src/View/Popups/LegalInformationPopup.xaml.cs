@@ -1,7 +1,7 @@
 using System.Windows;
 using LANVETEC.Common.Constant;
 using LANVETEC.ViewModel;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 namespace LANVETEC.View.Popups
 {

@@ -1,6 +1,6 @@
 using System.Windows;
 using System.Windows.Input;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using LANVETEC.Common.Constant;
 using LANVETEC.ViewModel;
 

@@ -27,11 +27,11 @@ namespace LANVETEC.View.Popups
             this.Close();
             // Both MainPageViewModel and HPCDataTransfer hold a live monitor opacity, so each is
             // reset to 1; resetting only one leaves part of the screen dimmed.
-            var mainPageViewModel = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<MainPageViewModel>();
+            var mainPageViewModel = CommonServiceLocator.ServiceLocator.Current.GetInstance<MainPageViewModel>();
             mainPageViewModel.OpacityLiveMoitor = 1;
-            var Hpc = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<HPCDataTransfer>();
+            var Hpc = CommonServiceLocator.ServiceLocator.Current.GetInstance<HPCDataTransfer>();
             Hpc.OpacityLiveMoitor = 1;
-            var ConnectionHandlerViewModel = Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<ConnectionHandler>();
+            var ConnectionHandlerViewModel = CommonServiceLocator.ServiceLocator.Current.GetInstance<ConnectionHandler>();
             // The breadcrumb opacity is separate and is restored on its own.
             ConnectionHandlerViewModel.OpacityBreadcrumb = 1;
         }

@@ -1,6 +1,6 @@
 using LANVETEC.Common.Constant;
 using LANVETEC.ViewModel;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System.Windows;
 using System.Windows.Controls;
 
