@@ -613,7 +613,7 @@ namespace LANVETEC.Service
                             bool b = int.TryParse(numbWithMaterialType, out Num);
                             if (b)
                             {
-                                if (Num <= maxValue)
+                                if (Num < maxValue)
                                 {
                                     break;
                                 }
