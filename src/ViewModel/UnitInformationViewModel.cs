@@ -6,7 +6,7 @@ using LANVETEC.Model;
 using LANVETEC.View;
 using LANVETEC.View.Popups;
 using LANVETEC.View.ReusableComponents;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System;
 using System.Collections.ObjectModel;
 using System.Dynamic;
@@ -515,7 +515,7 @@ namespace LANVETEC.ViewModel
                 }
                 // The divisor is replaced by 1 when the total line count is zero, so no division
                 // by zero occurs before the image size is known.
-                progressBarPercent = BootloaderCommuniction.Instance.HexCurrLineNo / (BootloaderCommuniction.Instance.HexTotalLines == 0 ? 1 : BootloaderCommuniction.Instance.HexTotalLines);
+                progressBarPercent = (double)BootloaderCommuniction.Instance.HexCurrLineNo / (BootloaderCommuniction.Instance.HexTotalLines == 0 ? 1 : BootloaderCommuniction.Instance.HexTotalLines);
                 // The ratio is scaled to 0–100 and truncated by the int cast, so a ratio of 0.257
                 // shows as 25.
                 progressBarValue = (int)(progressBarPercent * 100);
