@@ -20,6 +20,14 @@ namespace LANVETEC.View.Popups
         }
 
         /// <summary>
+        /// Checks the selected row again when the dialog regains focus.
+        /// </summary>
+        private void Window_Activated(object sender, System.EventArgs e)
+        {
+            ServiceLocator.Current.GetInstance<ConfigureUnit>().ActiveCommandFile.Execute(null);
+        }
+
+        /// <summary>
         /// Runs on the Loaded event. The view model comes from the service locator rather than from
         /// this window. Stored snapshots are requested first and its properties reset afterwards.
         /// </summary>

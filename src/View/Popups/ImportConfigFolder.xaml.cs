@@ -20,6 +20,14 @@ namespace LANVETEC.View.Popups
             Width = UIConstants.AppCurrentWindowWidth;
             Height = UIConstants.AppCurrentWindowHeight;
         }
+
+        /// <summary>
+        /// Checks the selected row again when the dialog regains focus.
+        /// </summary>
+        private void Window_Activated(object sender, System.EventArgs e)
+        {
+            ServiceLocator.Current.GetInstance<ConfigureUnit>().ActiveCommandFolder.Execute(null);
+        }
         
         /// <summary>
         /// Closing the Popup
