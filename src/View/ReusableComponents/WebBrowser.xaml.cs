@@ -27,5 +27,10 @@ namespace LANVETEC.View.ReusableComponents
             btnBack.Style = browser.CanGoBack ? (Style) Application.Current.FindResource("BlueFilledButton") : (Style) Application.Current.FindResource("GrayFilledButton");
             btnBack.Opacity = browser.CanGoBack ? 1 : 0.3;
         }
+
+        private void btnBack_Click(object sender, RoutedEventArgs e)
+        {
+            browser.GoBack();
+        }
     }
 }
