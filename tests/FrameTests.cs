@@ -1,10 +1,16 @@
+using System.Linq;
 using LANVETEC.Common.Constant;
 using LANVETEC.Service;
 using LANVETEC.Service.Encryption;
 using Xunit;
 
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace LANVETEC.Tests
 {
+    /// <summary>
+    /// The unit's framed protocol, the bootloader frames and the login cipher.
+    /// </summary>
     public class FrameTests
     {
         [Fact]
@@ -15,6 +21,73 @@ namespace LANVETEC.Tests
             Assert.Equal(HPCConfigCode.SERIAL_NUM, parsed.ConfigCode);
             Assert.True(parsed.IsReadMessage());
             Assert.False(parsed.IsErrorMessage());
+        }
+
+        [Fact]
+        public void LongPayloadIsSplitOverFramesAndJoinedOnReceipt()
+        {
+            byte[] payload = Enumerable.Range(0, 600).Select(i => (byte)i).ToArray();
+            ECPFrameService write = ECPFrameService.GenerateWriteMessage(HPCConfigCode.SNAPSHOT, payload, 500, 1);
+            byte[] wire = write.ByteArray();
+            Assert.Equal(256 + 256 + 112, wire.Length);
+
+            ECPFrameService received = new ECPFrameService(wire);
+            Assert.False(received.IsErrorMessage());
+            Assert.True(received.IsWriteMessage());
+            Assert.Equal(payload, received.GetPayload());
+        }
+
+        [Fact]
+        public void CorruptedOrTruncatedFramesAreErrors()
+        {
+            byte[] wire = ECPFrameService.GenerateWriteMessage(HPCConfigCode.CFM_TON, new byte[] { 0x01, 0x90 }, 500, 1).Content;
+            byte[] corrupted = (byte[])wire.Clone();
+            corrupted[7] ^= 0xFF;
+            Assert.True(new ECPFrameService(corrupted).IsErrorMessage());
+
+            byte[] firstOfTwo = ECPFrameService.GenerateWriteMessage(HPCConfigCode.SNAPSHOT, new byte[300], 500, 1).ByteArray().Take(256).ToArray();
+            Assert.True(new ECPFrameService(firstOfTwo).IsErrorMessage());
+        }
+
+        [Fact]
+        public void BootloaderFrameEscapesControlBytesAndChecksItsCrc()
+        {
+            byte[] payload = { 0x01, 0x04, 0x10, 0x55 };
+            BootloaderFrameService frame = new BootloaderFrameService(BootloaderCommand.PROGRAM_FLASH, payload, 5000, 3);
+            byte[] inner = frame.Content.Skip(1).Take(frame.Content.Length - 2).ToArray();
+            Assert.Equal(BootloaderFrameService.SOH, frame.Content[0]);
+            Assert.Equal(BootloaderFrameService.EOT, frame.Content.Last());
+            // Command, four payload bytes and two CRC bytes, with a DLE before each control byte.
+            Assert.True(inner.Length >= 7 + 3);
+            for (int i = 0; i < inner.Length; i++)
+            {
+                if (inner[i] == BootloaderFrameService.SOH || inner[i] == BootloaderFrameService.EOT)
+                {
+                    Assert.Equal(BootloaderFrameService.DLE, inner[i - 1]);
+                }
+            }
+
+            BootloaderFrameService parsed = new BootloaderFrameService(BootloaderFrameService.RetrieveBootloderStream(frame.Content));
+            Assert.False(parsed.IsCRCError);
+            Assert.Equal(BootloaderCommand.PROGRAM_FLASH, parsed.Command);
+            Assert.Equal(payload, parsed.Payload);
+
+            byte[] corrupted = (byte[])frame.Content.Clone();
+            corrupted[corrupted.Length - 4] ^= 0x20;
+            Assert.True(new BootloaderFrameService(BootloaderFrameService.RetrieveBootloderStream(corrupted)).IsCRCError);
+        }
+
+        [Fact]
+        public void ChallengeCipherDecryptsOnlyWithItsKey()
+        {
+            byte[] key = Enumerable.Range(1, 16).Select(i => (byte)i).ToArray();
+            byte[] otherKey = Enumerable.Range(2, 16).Select(i => (byte)i).ToArray();
+            byte[] challenge = { 1, 2, 3, 4, 5, 6, 7, 8 };
+
+            byte[] answer = XXTea.Encrypt(challenge, key);
+            Assert.NotEqual(challenge, answer);
+            Assert.Equal(challenge, XXTea.Decrypt(answer, key));
+            Assert.NotEqual(challenge, XXTea.Decrypt(answer, otherKey));
         }
     }
 }
