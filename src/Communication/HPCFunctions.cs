@@ -3,6 +3,7 @@ using LANVETEC.Constant;
 using LANVETEC.Service;
 using LANVETEC.Service.Encryption;
 using LANVETEC.ViewModel;
+using System.Linq;
 using System.Windows;
 
 namespace LANVETEC.Communication
@@ -33,7 +34,7 @@ namespace LANVETEC.Communication
                     ConnectionHandler.Instance.WriteCommand(HPCConfigCode.CHALLENGERESPONSE, answer, 1000, 3);
                 }
             }
-            else if (response.GetPayload().Length > 0 && response.GetPayload()[0] == 1)
+            else if (response.GetPayload().FirstOrDefault() == 1)
             {
                 ConnectionHandler.Instance.GetSystemDetails();
             }
