@@ -39,7 +39,7 @@ namespace LANVETEC.Tests
                 flash.sr = new StreamReader(flash.HexFilePtr, Encoding.Default, true);
                 flash.GetTotalLines();
             }
-            // 34 signature characters, then two full 400-character blocks and a shorter last one.
+            // 34 signature characters, then two 400-character blocks.
             Assert.Equal(2u, flash.HexTotalLines);
             Assert.Equal(-1, flash.ErrorCode);
         }
