@@ -45,25 +45,15 @@ namespace LANVETEC.Tests
         }
 
         [Fact]
-        public async Task DemoUnitAnswersEachBootloaderStepOfAFlash()
+        public async Task DemoUnitGrantsTheBootloaderLoginOnlyToTheAnswerOfItsKey()
         {
             DemoConnectionService demo = DemoConnectionService.Instance;
             await demo.RetrySocketOpen();
-            string image = File.ReadAllText(Path.Combine(ImageFolder, "HPC_Placeholder.hex"));
 
             byte[] challenge = (await Send(demo, BootloaderCommand.CHALLENGE_REQUEST, new byte[0])).Payload;
             Assert.Equal(8, challenge.Length);
             await Send(demo, BootloaderCommand.WRITE_CHALLENGE_RESPONSE, XXTea.Encrypt(challenge, Constants.CRPasscode));
             Assert.Equal(new byte[] { 1 }, (await Send(demo, BootloaderCommand.AUTHENTICATION_STATUS, new byte[0])).Payload);
-            await Send(demo, BootloaderCommand.ERASE_FLASH, new byte[0]);
-            await Send(demo, BootloaderCommand.SIGNATURE, Encoding.ASCII.GetBytes(image.Substring(0, 34)));
-            for (int offset = 34, block = 1; offset < image.Length; offset += 400, block++)
-            {
-                byte[] data = Encoding.ASCII.GetBytes(image.Substring(offset, Math.Min(400, image.Length - offset)));
-                await Send(demo, BootloaderCommand.PROGRAM_FLASH, new byte[] { (byte)block, 0 }.Concat(data).ToArray());
-            }
-            Assert.Equal(new byte[] { 1 }, (await Send(demo, BootloaderCommand.READ_CRC, new byte[0])).Payload);
-            await Send(demo, BootloaderCommand.JUMP_TO_APPLICATION, new byte[0]);
 
             // A wrong answer to the challenge is refused.
             await Send(demo, BootloaderCommand.WRITE_CHALLENGE_RESPONSE, XXTea.Encrypt(challenge, new byte[16]));

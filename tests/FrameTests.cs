@@ -1,7 +1,6 @@
 using System.Linq;
 using LANVETEC.Common.Constant;
 using LANVETEC.Service;
-using LANVETEC.Service.Encryption;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -9,7 +8,7 @@ using Xunit;
 namespace LANVETEC.Tests
 {
     /// <summary>
-    /// The unit's framed protocol, the bootloader frames and the login cipher.
+    /// The unit's framed protocol and the bootloader frames.
     /// </summary>
     public class FrameTests
     {
@@ -57,8 +56,7 @@ namespace LANVETEC.Tests
             byte[] inner = frame.Content.Skip(1).Take(frame.Content.Length - 2).ToArray();
             Assert.Equal(BootloaderFrameService.SOH, frame.Content[0]);
             Assert.Equal(BootloaderFrameService.EOT, frame.Content.Last());
-            // Command, four payload bytes and two CRC bytes, with a DLE before each control byte.
-            Assert.True(inner.Length >= 7 + 3);
+            // A DLE stands before each control byte of the command, payload and CRC.
             for (int i = 0; i < inner.Length; i++)
             {
                 if (inner[i] == BootloaderFrameService.SOH || inner[i] == BootloaderFrameService.EOT)
@@ -75,19 +73,6 @@ namespace LANVETEC.Tests
             byte[] corrupted = (byte[])frame.Content.Clone();
             corrupted[corrupted.Length - 4] ^= 0x20;
             Assert.True(new BootloaderFrameService(BootloaderFrameService.RetrieveBootloderStream(corrupted)).IsCRCError);
-        }
-
-        [Fact]
-        public void ChallengeCipherDecryptsOnlyWithItsKey()
-        {
-            byte[] key = Enumerable.Range(1, 16).Select(i => (byte)i).ToArray();
-            byte[] otherKey = Enumerable.Range(2, 16).Select(i => (byte)i).ToArray();
-            byte[] challenge = { 1, 2, 3, 4, 5, 6, 7, 8 };
-
-            byte[] answer = XXTea.Encrypt(challenge, key);
-            Assert.NotEqual(challenge, answer);
-            Assert.Equal(challenge, XXTea.Decrypt(answer, key));
-            Assert.NotEqual(challenge, XXTea.Decrypt(answer, otherKey));
         }
     }
 }

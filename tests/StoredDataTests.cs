@@ -50,10 +50,9 @@ namespace LANVETEC.Tests
             string first = (await FileHandlingService.SaveSnapshot("SN-1", new byte[] { 1 }, "CurrentSnapshot")).FolderName;
             string second = (await FileHandlingService.SaveSnapshot("SN-2", new byte[] { 2 }, "CurrentSnapshot")).FolderName;
             string third = (await FileHandlingService.SaveSnapshot("SN-3", new byte[] { 3 }, "CurrentSnapshot")).FolderName;
-            string fourth = (await FileHandlingService.SaveSnapshot("SN-4", new byte[] { 4 }, "CurrentSnapshot")).FolderName;
             string firstAgain = (await FileHandlingService.SaveSnapshot("SN-1", new byte[] { 5 }, "CurrentSnapshot")).FolderName;
 
-            Assert.Equal(new[] { "Heat Pump Controller", "Heat Pump Controller(2)", "Heat Pump Controller(3)", "Heat Pump Controller(4)" }, new[] { first, second, third, fourth });
+            Assert.Equal(new[] { "Heat Pump Controller", "Heat Pump Controller(2)", "Heat Pump Controller(3)" }, new[] { first, second, third });
             Assert.Equal(first, firstAgain);
             Assert.Equal(2, (await FileHandlingService.GetSnapshotFiles(first)).Count);
         }

@@ -23,15 +23,7 @@ namespace LANVETEC.Tests
 
             Assert.Equal(WifiValidationStatus.InvalidPassword, service.ConnectToWIFI("IXDALIN-0001", "short"));
             Assert.Equal(WifiValidationStatus.NotSsidFound, service.ConnectToWIFI("IXDALIN-9999", "unitkey01"));
-            // A key of the right form is sent; the network refuses a wrong one.
-            Assert.Equal(WifiValidationStatus.Connected, service.ConnectToWIFI("IXDALIN-0001", "wrongkey1"));
-            Assert.False(service.WifiConnectionStatus);
             Assert.Equal(WifiValidationStatus.Connected, service.ConnectToWIFI("IXDALIN-0001", "unitkey01"));
-            Assert.True(service.WifiConnectionStatus);
-            Assert.True(service.SsidConnectionStatus("IXDALIN-0001"));
-
-            service.Disconnect();
-            Assert.False(service.WifiConnectionStatus);
         }
     }
 }

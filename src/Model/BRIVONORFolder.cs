@@ -15,7 +15,6 @@ namespace LANVETEC.Model
         private string editFolderName;
         private bool isChecked;
         private bool isEditing;
-        // Kept as flags, not Visibility, so the class loads where WPF does not.
         private bool labelShown = true;
         private bool textBlockShown;
 

@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Net.NetworkInformation;
 using LANVETEC.Common.Constant;
+using SimpleWifi;
 
 
 namespace LANVETEC.ViewModel

@@ -1679,7 +1679,7 @@ namespace LANVETEC.ViewModel
         public void SetConnectionStatus(bool isfromStartup = false)
         {
             // The status is read directly after ConnectToTarget returns. There are three outcomes.
-            // CONNECT navigates to Main Page through the navigator alone, which keeps the history
+            // CONNECTED navigates to Main Page through the navigator alone, which keeps the history
             // and headers. DEMOMODE goes through NavigatToPage, which clears the history and
             // resets the underlines. Any other status shows the error strip and, unless the call
             // came from startup, also opens the connection guide.

@@ -21,8 +21,6 @@ namespace Plugin.Connectivity.Abstractions
 
     public class ConnectivityTypeChangedEventArgs : EventArgs
     {
-        public bool IsConnected { get; set; }
-        public IEnumerable<ConnectionType> ConnectionTypes { get; set; }
     }
 }
 
@@ -51,11 +49,17 @@ namespace Plugin.Connectivity
                 foreach (NetworkInterface ni in NetworkInterface.GetAllNetworkInterfaces())
                 {
                     if (ni.OperationalStatus != OperationalStatus.Up)
+                    {
                         continue;
+                    }
                     if (ni.NetworkInterfaceType == NetworkInterfaceType.Wireless80211)
+                    {
                         yield return ConnectionType.WiFi;
+                    }
                     else if (ni.NetworkInterfaceType == NetworkInterfaceType.Ethernet)
+                    {
                         yield return ConnectionType.Desktop;
+                    }
                 }
             }
         }

@@ -14,8 +14,6 @@ namespace SimpleWifi
 
     public class WifiStatusEventArgs : EventArgs
     {
-        public WifiStatusEventArgs(WifiStatus status) { NewStatus = status; }
-        public WifiStatus NewStatus { get; }
     }
 
     public class Wifi
@@ -38,7 +36,9 @@ namespace SimpleWifi
         public void Disconnect()
         {
             foreach (AccessPoint ap in accessPoints)
+            {
                 ap.IsConnected = false;
+            }
             SetStatus(WifiStatus.Disconnected);
         }
 
@@ -50,9 +50,11 @@ namespace SimpleWifi
         private void SetStatus(WifiStatus status)
         {
             if (ConnectionStatus == status)
+            {
                 return;
+            }
             ConnectionStatus = status;
-            ConnectionStatusChanged?.Invoke(this, new WifiStatusEventArgs(status));
+            ConnectionStatusChanged?.Invoke(this, new WifiStatusEventArgs());
         }
     }
 
@@ -84,7 +86,9 @@ namespace SimpleWifi
         {
             bool success = !IsSecure || request.Password == key;
             if (success && overwrite)
+            {
                 HasProfile = true;
+            }
             IsConnected = success;
             Wifi.Changed();
             onConnectComplete?.Invoke(success);

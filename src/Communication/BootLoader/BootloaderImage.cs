@@ -17,10 +17,6 @@ namespace LANVETEC.Communication.BootLoader
             get
             {
                 string folder = Path.Combine(Directory.GetCurrentDirectory(), "Communication", "BootLoader", "Images");
-                if (!Directory.Exists(folder))
-                {
-                    return Enumerable.Empty<BootloaderImage>();
-                }
                 return Directory.GetFiles(folder, "*.hex").OrderBy(f => f)
                     .Select(f => new BootloaderImage { Name = Path.GetFileNameWithoutExtension(f) }).ToList();
             }

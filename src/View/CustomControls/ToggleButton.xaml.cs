@@ -5,6 +5,7 @@ using System.Windows.Media;
 using LANVETEC.Common.Constant;
 using LANVETEC.Helpers;
 using LANVETEC.ViewModel;
+using Plugin.Connectivity;
 
 namespace LANVETEC.View.CustomControls
 {
