@@ -58,6 +58,17 @@ namespace LANVETEC.Tests
         }
 
         [Fact]
+        public async Task EachLiveSnapshotOfAUnitGetsANameOfItsOwn()
+        {
+            for (int i = 0; i < 25; i++)
+            {
+                await FileHandlingService.SaveSnapshot("SN-1", new byte[] { (byte)i }, "CurrentSnapshot");
+            }
+
+            Assert.Equal(25, (await FileHandlingService.GetSnapshotFiles("Heat Pump Controller")).Select(f => f.FileName).Distinct().Count());
+        }
+
+        [Fact]
         public async Task FaultSnapshotReplacesTheUnitsEarlierOne()
         {
             await FileHandlingService.SaveSnapshot("SN-1", new byte[] { 1 }, "High Pressure Hard Lockout Fault");
@@ -73,8 +84,14 @@ namespace LANVETEC.Tests
         {
             string folderName = (await FileHandlingService.SaveSnapshot("SN-1", new byte[] { 1 }, "CurrentSnapshot")).FolderName;
             await FileHandlingService.SaveSnapshot("SN-2", new byte[] { 2 }, "CurrentSnapshot");
-            BRIVONORFolder folder = new BRIVONORFolder { FolderName = folderName, Path = unitsFolder, SerialNumber = "SN-1", EditFolderName = "Site A" };
+            BRIVONORFolder folder = new BRIVONORFolder { FolderName = folderName, Path = unitsFolder, SerialNumber = "SN-1", EditFolderName = "Heat Pump Controller(2)" };
 
+            // A name another folder has is refused, and the unit keeps its folder.
+            Assert.False(await FileHandlingService.RenameFolder(folder));
+            Assert.Equal(folderName, await DeviceListHandlingService.Instance.GetValueForKey("SN-1"));
+            Assert.Single(await FileHandlingService.GetSnapshotFiles(folderName));
+
+            folder.EditFolderName = "Site A";
             Assert.True(await FileHandlingService.RenameFolder(folder));
             Assert.Equal("Site A", await DeviceListHandlingService.Instance.GetValueForKey("SN-1"));
             Assert.Single(await FileHandlingService.GetSnapshotFiles("Site A"));

@@ -615,7 +615,7 @@ namespace LANVETEC.Service
                             {
                                 if (Num < maxValue)
                                 {
-                                    break;
+                                    continue;
                                 }
                                 else
                                 {
@@ -702,7 +702,7 @@ namespace LANVETEC.Service
                             {
                                 if (Num < maxValue)
                                 {
-                                    break;
+                                    continue;
                                 }
                                 else
                                 {
@@ -878,7 +878,7 @@ namespace LANVETEC.Service
                             {
                                 if (Num < maxValue)
                                 {
-                                    break;
+                                    continue;
                                 }
                                 else
                                 {

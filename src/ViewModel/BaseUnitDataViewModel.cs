@@ -795,6 +795,7 @@ namespace LANVETEC.ViewModel
             switch (category)
             {
                 case "folder":
+                    if (FilteredFolders == null) return;
                     if (IsNameSort)
                     {
                         FilteredFolders = new ObservableCollection<BRIVONORFolder>(FilteredFolders.OrderBy(o => o.FolderName));
@@ -806,6 +807,7 @@ namespace LANVETEC.ViewModel
                     break;
 
                 case "file":
+                    if (FilteredFiles == null) return;
                     if (IsNameSort)
                     {
                         FilteredFiles = new ObservableCollection<BRIVONORFile>(FilteredFiles.OrderBy(o => o.FileName));
@@ -827,24 +829,26 @@ namespace LANVETEC.ViewModel
             switch (category)
             {
                 case "folder":
+                    if (FilteredFolders == null) return;
                     if (IsDateSort)
                     {
-                        FilteredFolders = new ObservableCollection<BRIVONORFolder>(FilteredFolders.OrderBy(o => o.DateModified));
+                        FilteredFolders = new ObservableCollection<BRIVONORFolder>(FilteredFolders.OrderBy(o => o.DateModifiedWithSeconds));
                     }
                     else
                     {
-                        FilteredFolders = new ObservableCollection<BRIVONORFolder>(FilteredFolders.OrderByDescending(od => od.DateModified));
+                        FilteredFolders = new ObservableCollection<BRIVONORFolder>(FilteredFolders.OrderByDescending(od => od.DateModifiedWithSeconds));
                     }
                     break;
 
                 case "file":
+                    if (FilteredFiles == null) return;
                     if (IsDateSort)
                     {
-                        FilteredFiles = new ObservableCollection<BRIVONORFile>(FilteredFiles.OrderBy(o => o.DateModified));
+                        FilteredFiles = new ObservableCollection<BRIVONORFile>(FilteredFiles.OrderBy(o => o.DateModifiedWithSeconds));
                     }
                     else
                     {
-                        FilteredFiles = new ObservableCollection<BRIVONORFile>(FilteredFiles.OrderByDescending(od => od.DateModified));
+                        FilteredFiles = new ObservableCollection<BRIVONORFile>(FilteredFiles.OrderByDescending(od => od.DateModifiedWithSeconds));
                     }
                     break;
             }
@@ -857,6 +861,7 @@ namespace LANVETEC.ViewModel
             IsDateSort = false;
             IsSerialSort = !IsSerialSort;
 
+            if (FilteredFolders == null) return;
             if (IsSerialSort)
             {
                 FilteredFolders = new ObservableCollection<BRIVONORFolder>(FilteredFolders.OrderBy(o => o.SerialNumber));

@@ -523,11 +523,11 @@ namespace LANVETEC.ViewModel
                     // match ignores case, so "DEMO__LIVE SNAPSHOT" also counts as the demo file.
                     if (ConnectionHandler.Instance.ConnectStatus == ConnectionStatus.DEMOMODE)
                     {
-                        filelist = filelist.Where(x => x.FileName.ToLower() == "Demo__Live Snapshot".ToLower()).ToList();
+                        filelist = filelist?.Where(x => x.FileName.ToLower() == "Demo__Live Snapshot".ToLower()).ToList();
                     }
                     else
                     {
-                        filelist = filelist.Where(x => x.FileName.ToLower() != "Demo__Live Snapshot".ToLower()).ToList();
+                        filelist = filelist?.Where(x => x.FileName.ToLower() != "Demo__Live Snapshot".ToLower()).ToList();
                     }
 
                     if (filelist != null)

@@ -444,10 +444,14 @@ namespace LANVETEC.Service.FileOperation
         /// <returns></returns>
         public static async Task<bool> RenameFolder(BRIVONORFolder folder)
         {
-            // The dictionary entry is renamed first, while folder still carries both the old
-            // FolderName and the new EditFolderName.
-            await DeviceListHandlingService.Instance.RenameDictionaryElement(folder);
-            return await StaticFileOperation.RenameFolder(folder, folder.EditFolderName);
+            // The folder is renamed first; the dictionary entry follows only when that succeeded,
+            // so a name that is taken leaves both as they were.
+            bool renamed = await StaticFileOperation.RenameFolder(folder, folder.EditFolderName);
+            if (renamed)
+            {
+                await DeviceListHandlingService.Instance.RenameDictionaryElement(folder);
+            }
+            return renamed;
         }
 
         /// <summary>
