@@ -535,6 +535,7 @@ namespace LANVETEC.ViewModel
         /// </summary>
         void WindowActivatedFile(object obj)
         {
+            if (FilteredFiles == null) return;
             foreach (var item in FilteredFiles)
             {
                 if (SelectedFile != null && SelectedFile.FileName == item.FileName)
@@ -551,6 +552,7 @@ namespace LANVETEC.ViewModel
         /// </summary>
         void WindowActivatedFolder(object obj)
         {
+            if (FilteredFolders == null) return;
             foreach (var item in FilteredFolders)
             {
                 item.IsChecked = false;
@@ -2131,9 +2133,12 @@ namespace LANVETEC.ViewModel
                         if (defaultResult == MessageBoxResult.OK)
                         {
                             // ModelNumber is kept across the reset so restored defaults do not
-                            // trigger the model mismatch warning. Default is a fresh
+                            // trigger the model mismatch warning, and the unit's serial and model
+                            // numbers so that neither is written. Default is a fresh
                             // ConfigDataTransfer that nothing in this class modifies.
                             var ModelNum = Desired.ModelNumber;
+                            var SerialNum = Desired.SerialNumber;
+                            var Model_Num = Desired.Model_Number;
                             Desired.CopyValues(Default);
                             if (ConnectionHandler.Instance.ConnectStatus == ConnectionStatus.DEMOMODE)
                             {
@@ -2144,6 +2149,8 @@ namespace LANVETEC.ViewModel
                                 Desired.SystemTime24hrFormat = DemoConnectionConstants.Time;
                             }
                             Desired.ModelNumber = ModelNum;
+                            Desired.SerialNumber = SerialNum;
+                            Desired.Model_Number = Model_Num;
                             Desired.RaisePerpertyChangeEvent();
                             ServiceLocator.Current.GetInstance<MainPageViewModel>().OpacityLiveMoitor = 1.0;
                             ServiceLocator.Current.GetInstance<ConnectionHandler>().OpacityBreadcrumb = 1.0;
