@@ -553,11 +553,12 @@ namespace LANVETEC.ViewModel
 
         private void NotUpdateApplication(object obj)
         {
-            MainWindow mainwindow = new MainWindow();
             // When this is true, the user goes straight to the main window. Otherwise the user
-            // guide opens as a modal dialog over the dimmed splash screen.
+            // guide opens as a modal dialog over the dimmed splash screen, and opens the main
+            // window itself when it closes.
             if (AppDataConstants.IsUserGuideShowProperty)
             {
+                MainWindow mainwindow = new MainWindow();
 
                 // The obj parameter must be the splash screen window, because it is cast below.
                 // Every caller here passes Application.Current.MainWindow.
@@ -630,7 +631,7 @@ namespace LANVETEC.ViewModel
                 // The values are read from AppDataConstants, not from the backing fields, so the
                 // setters above must keep them mirrored. Nothing is written unless the terms box
                 // is ticked.
-                await FileHandlingService.SaveApplicationProperty("IsTermsAndConditionChecked=" + AppDataConstants.IsTermsAndConditionCheckedProperty.ToString() + ";IsUserGuideShow=" + AppDataConstants.IsUserGuideShowProperty.ToString() + ";IsConnectionGuideShow=" + AppDataConstants.IsConnectionGuideShowProperty.ToString());
+                await FileHandlingService.SaveApplicationProperty("IsTermsAndConditionChecked=" + AppDataConstants.IsTermsAndConditionCheckedProperty.ToString() + ";IsUserGuideShow=" + AppDataConstants.IsUserGuideShowProperty.ToString() + ";IsConnectionGuideShow=" + AppDataConstants.IsConnectionGuideShowProperty.ToString() + ";LastUpdateCheckDate=" + AppDataConstants.LastUpdateCheckDateProperty);
             }
         }
         //Application properties Get
@@ -644,10 +645,15 @@ namespace LANVETEC.ViewModel
                 // "IsTermsAndConditionChecked=True;IsUserGuideShow=False;IsConnectionGuideShow=False"
                 // gives True, False, False. Fewer than three fields, or a field without '=',
                 // throws here. Values go through the property setters, so the I Agree state and
-                // the AppDataConstants copies are updated too.
+                // the AppDataConstants copies are updated too. The fourth field, the last update
+                // check, is kept so that the next save writes it again.
                 IsTermsAndConditionChecked = Convert.ToBoolean(appProperties.Split(';')[0].Split('=')[1]);
                 IsUserGuideShow = Convert.ToBoolean(appProperties.Split(';')[1].Split('=')[1]);
                 IsConnectionGuideOpen = Convert.ToBoolean(appProperties.Split(';')[2].Split('=')[1]);
+                if (appProperties.Contains("LastUpdateCheckDate"))
+                {
+                    AppDataConstants.LastUpdateCheckDateProperty = Convert.ToDateTime(appProperties.Split(';')[3].Split('=')[1]);
+                }
             }
         }
         private void NotNowPopupCollapse(object param, bool? isNavigated = null)

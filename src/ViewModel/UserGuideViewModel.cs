@@ -263,9 +263,8 @@ namespace LANVETEC.ViewModel
             CommonServiceLocator.ServiceLocator.Current.GetInstance<MainPageViewModel>().Header2Text = "";
         }
         /// <summary>
-        /// This is async void, so callers continue before the file is written. The string has three
-        /// entries and no LastUpdateCheckDate. AppHelper.GetLastUpdateCheck expects that date as
-        /// the fourth ';' entry.
+        /// This is async void, so callers continue before the file is written. LastUpdateCheckDate
+        /// stays the fourth ';' entry, where AppHelper.GetLastUpdateCheck reads it.
         /// </summary>
         private async void ApplicationPropertiesSave()
         {
@@ -273,7 +272,8 @@ namespace LANVETEC.ViewModel
                                                                                           AppDataConstants.IsTermsAndConditionCheckedProperty.ToString(), ";IsUserGuideShow=",
                                                                                           AppDataConstants.IsUserGuideShowProperty.ToString(),
                                                                                           ";IsConnectionGuideShow=",
-                                                                                          AppDataConstants.IsConnectionGuideShowProperty.ToString()));
+                                                                                          AppDataConstants.IsConnectionGuideShowProperty.ToString(),
+                                                                                          ";LastUpdateCheckDate=", AppDataConstants.LastUpdateCheckDateProperty));
         }
         /// <summary>
         /// Nine pages in a fixed order, indexed 0..8. Some PageName values match keys in

@@ -148,10 +148,13 @@ namespace LANVETEC.View.Popups
             switch (button)
             {
                 case MessageBoxButton.OK:
+                    // The one OK shown is btnNoOk, which returns None, the result the callers of
+                    // OK-only and "NoOk" boxes act on.
                     _messageBox.btnCancel.Visibility = Visibility.Hidden;
                     _messageBox.btnNo.Visibility = Visibility.Hidden;
                     _messageBox.btnYes.Visibility = Visibility.Hidden;
-                    _messageBox.btnOk.Focus();
+                    _messageBox.btnOk.Visibility = Visibility.Hidden;
+                    _messageBox.btnNoOk.Focus();
                     break;
                 case MessageBoxButton.OKCancel:
                     _messageBox.btnNoOk.Visibility = Visibility.Hidden;
