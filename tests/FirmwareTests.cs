@@ -45,6 +45,21 @@ namespace LANVETEC.Tests
         }
 
         [Fact]
+        public async Task AFailedFlashKeepsTheCodeOfItsFailure()
+        {
+            Directory.SetCurrentDirectory(AppDomain.CurrentDomain.BaseDirectory);
+            BootloaderCommuniction flash = BootloaderCommuniction.Instance;
+            flash.Initialize();
+            // The unit did not answer the reset request.
+            flash.ProcessNoHPCResponse(ECPFrameService.GenerateWriteMessage(HPCConfigCode.BOOTLOAD_SYSTEM_RESET, new byte[] { 0x69, 0x96 }, 2000, 3));
+
+            await flash.FlashProgramm("HPC_Placeholder");
+
+            Assert.Equal(4, flash.ErrorCode);
+            Assert.Equal(BootloaderCommuniction.State.ERROR, flash.CurrentState);
+        }
+
+        [Fact]
         public async Task DemoUnitGrantsTheBootloaderLoginOnlyToTheAnswerOfItsKey()
         {
             DemoConnectionService demo = DemoConnectionService.Instance;

@@ -1,5 +1,7 @@
 using System;
 using System.Linq;
+using System.Threading.Tasks;
+using LANVETEC.Common.Constant;
 using LANVETEC.Service;
 using LANVETEC.ViewModel;
 using OxyPlot.Series;
@@ -21,6 +23,22 @@ namespace LANVETEC.Tests
             Assert.Equal(30, runtime.Minutes);
 
             Assert.Null(HPCConverterService.RetrieveCompressorRuntime(new byte[] { 0x00, 0x02 }));
+        }
+
+        [Fact]
+        public async Task DemoUnitEntersAndLeavesTestModeAsWritten()
+        {
+            DemoConnectionService demo = DemoConnectionService.Instance;
+            await demo.RetrySocketOpen();
+            foreach (byte on in new byte[] { 1, 0 })
+            {
+                // As the Live Monitor's switch writes it.
+                ECPFrameService ack = await DemoUnit.Exchange(demo, ECPFrameService.GenerateWriteMessage(HPCConfigCode.TEST_MODE_SW, new byte[] { on }, 500, 1));
+                Assert.True(ack.IsWriteMessage() && ack.IsResponse() && ack.ConfigCode == HPCConfigCode.TEST_MODE_SW);
+
+                ECPFrameService state = await DemoUnit.Exchange(demo, ECPFrameService.GenerateRequestMessage(HPCConfigCode.TEST_MODE_SW, 1000, 3));
+                Assert.Equal(new[] { on }, state.GetPayload());
+            }
         }
 
         [Fact]

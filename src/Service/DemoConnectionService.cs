@@ -1251,11 +1251,12 @@ namespace LANVETEC.Service {
                         case HPCConfigCode.TEST_MODE_SW:
                             {
                                 testMode = HPCConverterService.RetrieveBool(message.GetPayload());
+                                // A running 20-minute timer ends with the test mode it was
+                                // started for, so only the newest entry raises the elapsed message.
+                                TestModeTimer?.Dispose();
                                 if (testMode)
                                 {
-                                    // Each write of true creates and starts a separate 20-minute
-                                    // (1,200,000 ms) timer, and TestModeTimer refers only to the
-                                    // newest one.
+                                    // Each write of true starts a 20-minute (1,200,000 ms) timer.
                                     TestModeTimer = new System.Timers.Timer();
                                     TestModeTimer.Interval = 20 * 60 * 1000;
                                     TestModeTimer.Enabled = true;
@@ -1263,9 +1264,6 @@ namespace LANVETEC.Service {
                                 }
                                 else
                                 {
-                                    // Only the counter is reset here. A timer started by an
-                                    // earlier true write keeps running and still raises the
-                                    // elapsed message.
                                     timerTESTMODE = 0;
                                 }
                                 break;

@@ -570,14 +570,14 @@ namespace LANVETEC.ViewModel
             }
         }
 
-        public void ConnectToTarget()
+        public Task ConnectToTarget()
         {
             // Setting this before InitializeSocket makes a running TxRxHandler loop exit and
             // release the semaphore. Without it, InitializeSocket would wait on the semaphore for
-            // as long as the old loop runs. InitializeSocket is async void, so this returns before
-            // the socket is open and the outcome cannot be awaited.
+            // as long as the old loop runs. The returned task ends once the socket is open or has
+            // failed, so callers await it before reading ConnectStatus.
             resetConnection = true;
-            InitializeSocket(SocketConnectionService.Instance, ConnectionStatus.CONNECTED);
+            return InitializeSocket(SocketConnectionService.Instance, ConnectionStatus.CONNECTED);
         }
 
         public void StartDemoMode()
@@ -593,7 +593,7 @@ namespace LANVETEC.ViewModel
             _mainViewModel.IsConnected = true;
         }
 
-        private async void InitializeSocket(ISocketConnectionInterface socketConnection, ConnectionStatus type)
+        private async Task InitializeSocket(ISocketConnectionInterface socketConnection, ConnectionStatus type)
         {
             if (socketConnection == null)
             {
@@ -761,9 +761,7 @@ namespace LANVETEC.ViewModel
                             {
                                 if (ConnectStatus != ConnectionStatus.CONNECTED)
                                 {
-                                    ConnectToTarget();
-                                    // ConnectToTarget returns before the socket is open, so this
-                                    // runs whatever the outcome of the open.
+                                    await ConnectToTarget();
                                     ServiceLocator.Current.GetInstance<MainPageViewModel>().SetConnectionStatus(true);
                                 }
                             }

@@ -1642,7 +1642,7 @@ namespace LANVETEC.ViewModel
             // just the error strip and does not redirect to the connection guide.
             if (CrossConnectivity.Current.IsConnected)
             {
-                ServiceLocator.Current.GetInstance<ConnectionHandler>().ConnectToTarget();
+                await ServiceLocator.Current.GetInstance<ConnectionHandler>().ConnectToTarget();
                 SetConnectionStatus(true);
             }
         }
@@ -1663,7 +1663,7 @@ namespace LANVETEC.ViewModel
 
             else if (CrossConnectivity.Current.IsConnected)
             {
-                ServiceLocator.Current.GetInstance<ConnectionHandler>().ConnectToTarget();
+                await ServiceLocator.Current.GetInstance<ConnectionHandler>().ConnectToTarget();
                 SetConnectionStatus();
             }
             else
@@ -1678,7 +1678,7 @@ namespace LANVETEC.ViewModel
 
         public void SetConnectionStatus(bool isfromStartup = false)
         {
-            // The status is read directly after ConnectToTarget returns. There are three outcomes.
+            // The status is read once ConnectToTarget's task has ended. There are three outcomes.
             // CONNECTED navigates to Main Page through the navigator alone, which keeps the history
             // and headers. DEMOMODE goes through NavigatToPage, which clears the history and
             // resets the underlines. Any other status shows the error strip and, unless the call

@@ -185,7 +185,11 @@ namespace LANVETEC.Communication.BootLoader
             }
             catch (Exception)
             {
-                ErrorCode = 2457;
+                // A code a handler recorded is kept, as in the default branch above.
+                if (ErrorCode == -1)
+                {
+                    ErrorCode = 2457;
+                }
                 CurrentState = State.ERROR;
             }
 
