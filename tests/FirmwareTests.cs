@@ -36,7 +36,7 @@ namespace LANVETEC.Tests
             flash.Initialize();
             using (flash.HexFilePtr = new FileStream(Path.Combine(ImageFolder, "HPC_Placeholder.hex"), FileMode.Open, FileAccess.Read))
             {
-                flash.sr = new StreamReader(flash.HexFilePtr, Encoding.Default, true);
+                flash.sr = new StreamReader(flash.HexFilePtr, Encoding.GetEncoding(1252), true);
                 flash.GetTotalLines();
             }
             // 34 signature characters, then two 400-character blocks.

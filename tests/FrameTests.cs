@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Threading.Tasks;
 using LANVETEC.Common.Constant;
 using LANVETEC.Service;
 using Xunit;
@@ -20,6 +21,21 @@ namespace LANVETEC.Tests
             Assert.Equal(HPCConfigCode.SERIAL_NUM, parsed.ConfigCode);
             Assert.True(parsed.IsReadMessage());
             Assert.False(parsed.IsErrorMessage());
+
+            // A payload added to a request is sent in a frame of the new length.
+            request.AddPayload(new byte[] { 0x01, 0x90 });
+            Assert.Equal(new byte[] { 0x01, 0x90 }, new ECPFrameService(request.ByteArray()).GetPayload());
+
+            // The largest length byte, 255, puts the CRC at index 256.
+            byte[] wire = new byte[257];
+            wire[0] = ECPFrameService.SYNC_SIGNAL;
+            wire[ECPFrameService.LENGTH_INDEX] = 255;
+            wire[ECPFrameService.FLAGS_INDEX] = (byte)Flag.RESPONSE;
+            Task<ECPFrameService> parse = Task.Run(() => new ECPFrameService(wire));
+            Assert.True(parse.Wait(5000));
+            wire[256] = parse.Result.GetCRC();
+            Assert.False(new ECPFrameService(wire).IsErrorMessage());
+            Assert.Equal(249, new ECPFrameService(wire).GetPayload().Length);
         }
 
         [Fact]
@@ -46,6 +62,22 @@ namespace LANVETEC.Tests
 
             byte[] firstOfTwo = ECPFrameService.GenerateWriteMessage(HPCConfigCode.SNAPSHOT, new byte[300], 500, 1).ByteArray().Take(256).ToArray();
             Assert.True(new ECPFrameService(firstOfTwo).IsErrorMessage());
+
+            // A continuation that is corrupt, cut short or only junk leaves the message incomplete.
+            byte[] threeFrames = ECPFrameService.GenerateWriteMessage(HPCConfigCode.SNAPSHOT, new byte[600], 500, 1).ByteArray();
+            threeFrames[300] ^= 0xFF;
+            Assert.True(new ECPFrameService(threeFrames).IsErrorMessage());
+            byte[] twoFrames = ECPFrameService.GenerateWriteMessage(HPCConfigCode.SNAPSHOT, new byte[300], 500, 1).ByteArray();
+            Assert.True(new ECPFrameService(twoFrames.Take(300).ToArray()).IsErrorMessage());
+            Assert.True(new ECPFrameService(firstOfTwo.Concat(new byte[] { 0x00, 0x01, 0x02 }).ToArray()).IsErrorMessage());
+
+            // Too short or without the sync byte.
+            foreach (byte[] garbage in new[] { new byte[] { 0xFC, 0x06 }, wire.Skip(1).ToArray() })
+            {
+                ECPFrameService frame = new ECPFrameService(garbage);
+                Assert.True(frame.IsErrorMessage());
+                Assert.Equal(garbage.Length, frame.GetLength());
+            }
         }
 
         [Fact]
@@ -69,6 +101,7 @@ namespace LANVETEC.Tests
             Assert.False(parsed.IsCRCError);
             Assert.Equal(BootloaderCommand.PROGRAM_FLASH, parsed.Command);
             Assert.Equal(payload, parsed.Payload);
+            Assert.Equal("55", new BootloaderFrameService(BootloaderCommand.READ_CRC, new byte[] { 0x55 }, 2000, 3).GetPayloadAsString());
 
             byte[] corrupted = (byte[])frame.Content.Clone();
             corrupted[corrupted.Length - 4] ^= 0x20;

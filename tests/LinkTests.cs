@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading.Tasks;
@@ -44,6 +45,13 @@ namespace LANVETEC.Tests
                     ECPFrameService answer = new ECPFrameService(await DemoUnit.Receive(link));
                     Assert.Equal(HPCConfigCode.SERIAL_NUM, answer.ConfigCode);
                     Assert.Equal("AB", HPCConverterService.RetrieveString(answer));
+
+                    // A reply longer than 512 bytes arrives whole.
+                    byte[] longReply = new ECPFrameService(Address.HPC, Address.SCT, HPCConfigCode.SNAPSHOT, new[] { Flag.RESPONSE },
+                        new byte[600], 1, 3).ByteArray();
+                    await stream.WriteAsync(longReply, 0, longReply.Length);
+                    await Task.Delay(100);
+                    Assert.Equal(600, new ECPFrameService(await DemoUnit.Receive(link)).GetPayload().Length);
                 }
             }
             finally
@@ -73,6 +81,9 @@ namespace LANVETEC.Tests
             byte[] otherKey = (byte[])Constants.CRPasscode.Clone();
             otherKey[0] ^= 0xFF;
             Assert.Equal(new byte[] { 0 }, await Login(demo, otherKey));
+
+            // A single word is padded, not lost.
+            Assert.Equal(new byte[] { 1, 2, 3, 0 }, XXTea.Decrypt(XXTea.Encrypt(new byte[] { 1, 2, 3 }, otherKey), otherKey).Take(4));
         }
 
         /// <summary>

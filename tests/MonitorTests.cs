@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Threading.Tasks;
 using LANVETEC.Common.Constant;
+using LANVETEC.Model;
 using LANVETEC.Service;
 using LANVETEC.ViewModel;
 using OxyPlot.Series;
@@ -70,6 +71,9 @@ namespace LANVETEC.Tests
             Assert.Equal("11:59:35", model.DataStrings[0][records]);
 
             Assert.Null(new CreatePlotService().CreatePlot(new byte[100], chosen, end));
+
+            // A longer record still holds its temperatures.
+            Assert.Equal(11, new ThermostatData(payload.Skip(36).Take(40).ToArray()).TemperatureValues[1]);
         }
     }
 }

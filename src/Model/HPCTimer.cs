@@ -64,9 +64,8 @@ namespace LANVETEC.Model
             }
             else
             {
-                // Both TimerName and TimerValue must be set before comparing, since Equals is
-                // called on them directly.
-                return (TimerName.Equals(timer.TimerName) && TimerValue.Equals(timer.TimerValue) && TimerCountDown.Equals(timer.TimerCountDown));
+                // An unset TimerName or TimerValue equals only another unset one.
+                return (Equals(TimerName, timer.TimerName) && Equals(TimerValue, timer.TimerValue) && TimerCountDown.Equals(timer.TimerCountDown));
             }
         }
 
@@ -74,7 +73,7 @@ namespace LANVETEC.Model
         {
             // TimerCountDown is left out, so timers differing only in direction share a hash but
             // aren't equal.
-            return (TimerName.GetHashCode() + TimerValue.GetHashCode());
+            return ((TimerName?.GetHashCode() ?? 0) + (TimerValue?.GetHashCode() ?? 0));
         }
         protected void RaisePropertyChanged(string name)
         {

@@ -31,9 +31,7 @@ namespace LANVETEC.Model
             Dout2 = input[1];
             Tb = input[2];
             InterpretTB(Tb);
-            // Given the length check above, this branch runs only when the input is exactly 36
-            // bytes.
-            if (input.Length <= 36) // only parse temperatures if they exist.
+            if (input.Length >= 36) // only parse temperatures if they exist.
             {
                 for (int i = 0; i < NUMBER_OF_TEMPERATURES; i++)
                 {
@@ -116,8 +114,8 @@ namespace LANVETEC.Model
         }
 
         /// <summary>
-        /// Bits 0 to 6 map to G, O, Y1, Y2, W1, W2 and H in that order. For example, 0x05 sets G
-        /// and Y1 to On and the rest to Off.
+        /// Bits 0 to 7 map to G, O, Y1, Y2, W1, W2, H and OS in that order. For example, 0x05 sets
+        /// G and Y1 to On and the rest to Off.
         /// </summary>
         private void InterpretTB(byte tbByte)
         {
@@ -134,6 +132,8 @@ namespace LANVETEC.Model
             W2 = ConvertThermostatDemandStatusFromBoolToString((tbByte & 32) != 0);
 
             H = ConvertThermostatDemandStatusFromBoolToString((tbByte & 64) != 0);
+
+            OS = ConvertThermostatDemandStatusFromBoolToString((tbByte & 128) != 0);
         }
     }
 }

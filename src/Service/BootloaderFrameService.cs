@@ -59,6 +59,7 @@ namespace LANVETEC.Service
             this.RetryCount = count;
 
             this.Command = command;
+            this.Payload = payload;
 
             // single command + payload + crc
             byte[] concat = new byte[payload.Length + 1 + 2];
@@ -177,8 +178,8 @@ namespace LANVETEC.Service
         public static byte[] RetrieveBootloderStream(byte[] buff)
         {
             bool retval = false;
-            // More than 600 stored bytes throws IndexOutOfRangeException.
-            var streamStorage = new byte[600];
+            // At least 600 bytes, and never fewer than the input, which no output outgrows.
+            var streamStorage = new byte[Math.Max(600, buff.Length)];
             int counterBuff = 0;
             int counterStreamStorage = 0;
             var length = buff.Length;

@@ -35,12 +35,15 @@ namespace LANVETEC.Service
         {
             if (message == null || message.Length < 7)
             {
-                // Short or unsynced input leaves Content null, the flags empty and the CRC
-                // unchecked.
+                // Short or unsynced input is kept as Content and reported as a CRC error.
+                this.Content = message ?? new byte[0];
+                this.flags.Add(Flag.CRC_ERR);
                 return;
             }
             if (message[0] != SYNC_SIGNAL)
             {
+                this.Content = message;
+                this.flags.Add(Flag.CRC_ERR);
                 return;
             }
             this.Content = message;
@@ -81,8 +84,12 @@ namespace LANVETEC.Service
                     Array.Copy(eCPFNextMessage.GetPayload(), 0, newPayload, this.payloadLength, eCPFNextMessage.payloadLength);
                     this.SetPayload(newPayload);
                     // This must follow SetPayload, which re-adds PAYLOAD_NOT_COMPLETE whenever the
-                    // joined payload exceeds 248 bytes.
-                    this.flags.Remove(Flag.PAYLOAD_NOT_COMPLETE);
+                    // joined payload exceeds 248 bytes. A continuation frame that is corrupt or
+                    // incomplete leaves the flag, so the whole message is an error.
+                    if (!eCPFNextMessage.IsErrorMessage())
+                    {
+                        this.flags.Remove(Flag.PAYLOAD_NOT_COMPLETE);
+                    }
                 }
                 else if (!IsPayloadComplete())
                 {
@@ -288,7 +295,7 @@ namespace LANVETEC.Service
 
                 byte[] crctable = HPCConverterService.HexStringToByteArray(tablestring);
                 int index = 0;
-                for (byte element = 0; element < (this.length + 1); element++)
+                for (int element = 0; element < (this.length + 1); element++)
                 {
                     index = ((crc & 0xff) ^ (dataForCRC[element] & 0xff));
                     crc = crctable[index % crctable.Length];
@@ -319,7 +326,7 @@ namespace LANVETEC.Service
         public void AddPayload(byte[] additionalPayload)
         {
             List<byte> newPayload = new List<byte>();
-            // The whole payload is re-split into chunks, but length is not updated.
+            // The whole payload is re-split into chunks, and length follows it.
             newPayload.AddRange(this.GetPayload());
             newPayload.AddRange(additionalPayload);
             SetPayload(newPayload.ToArray());
@@ -336,8 +343,7 @@ namespace LANVETEC.Service
         }
 
         /// <summary>
-        /// Unlike SetPayload1, this leaves length unchanged, so ByteArray keeps the previous frame
-        /// length.
+        /// Like SetPayload1, this sets length to the first frame's length.
         /// </summary>
         public void SetPayload(byte[] payload)
         {
@@ -350,7 +356,7 @@ namespace LANVETEC.Service
             if (numberOfPayloads > 1) {
                 flags.Add(Flag.PAYLOAD_NOT_COMPLETE);
             }
-            Math.Min(254, this.payloadLength + 6);
+            length = Math.Min(254, this.payloadLength + 6);
             for (int i = 0; i < numberOfPayloads; ++i) {
                 int currentPayloadLenght = Math.Min(248, payload.Length - i*248);
                 byte[] currentPayload = new byte[currentPayloadLenght];

@@ -90,9 +90,12 @@ namespace LANVETEC.Service
                         // returns is queued.
                         byte[] dataBuff = new byte[Socket.Available];
                         availableBytes = Socket.Receive(dataBuff);
-                        for (int i = 0; i < availableBytes; i++)
+                        lock (InputStream)
                         {
-                            InputStream.Enqueue(dataBuff[i]);
+                            for (int i = 0; i < availableBytes; i++)
+                            {
+                                InputStream.Enqueue(dataBuff[i]);
+                            }
                         }
                         System.Threading.Thread.Sleep(5);
                         status = true;
@@ -107,8 +110,8 @@ namespace LANVETEC.Service
             return await Task.FromResult(status);
         }
         /// <summary>
-        /// Collects the pending bytes into a 512-byte buffer and returns an exact-length copy. The
-        /// result is empty when nothing is pending.
+        /// Collects the pending bytes into a buffer that starts at 512 bytes and grows to hold them,
+        /// and returns an exact-length copy. The result is empty when nothing is pending.
         /// </summary>
         public byte[] ReadSocket()
         {
@@ -123,6 +126,10 @@ namespace LANVETEC.Service
                 while (Socket.Available > 0)
                 {
                     BytestoRead = Socket.Available;
+                    if (TotalBytesRead + BytestoRead > dataBuffer.Length)
+                    {
+                        Array.Resize(ref dataBuffer, TotalBytesRead + BytestoRead);
+                    }
                     BytesRead = Socket.Receive(dataBuffer, TotalBytesRead, BytestoRead, SocketFlags.None);
                     TotalBytesRead += BytesRead;
                     // The pause lets following bytes arrive before Available is checked again.
@@ -221,7 +228,10 @@ namespace LANVETEC.Service
         {
             // Queue.Dequeue throws InvalidOperationException when the queue is empty. Check
             // DataAvailable first.
-            return InputStream.Dequeue();
+            lock (InputStream)
+            {
+                return InputStream.Dequeue();
+            }
         }
         public bool Close()
         {
@@ -248,13 +258,19 @@ namespace LANVETEC.Service
         }
         public bool DataAvailable()
         {
-            return (InputStream.Count > 0) ? true : false;
+            lock (InputStream)
+            {
+                return (InputStream.Count > 0) ? true : false;
+            }
         }
 
         public Queue<byte> QueueContentsCopy()
         {
             // This is a snapshot, so callers can inspect the pending bytes without consuming them.
-            return new Queue<byte>(InputStream.ToArray());
+            lock (InputStream)
+            {
+                return new Queue<byte>(InputStream.ToArray());
+            }
         }
     }
 }

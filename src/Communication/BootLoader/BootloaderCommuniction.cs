@@ -128,7 +128,9 @@ namespace LANVETEC.Communication.BootLoader
 
                 HexFilePtr = new FileStream(HexFilePath, FileMode.Open, FileAccess.Read);
 
-                sr = new StreamReader(HexFilePtr, Encoding.Default, true);
+                // Read in code page 1252, the same that GetNextHexRecord maps each char back with, so
+                // the flashed bytes are the file's bytes whatever the system's encoding.
+                sr = new StreamReader(HexFilePtr, Encoding.GetEncoding(1252), true);
 
                 GetTotalLines();
                 while (CurrentState != State.SUCCESSFUL)
@@ -191,6 +193,8 @@ namespace LANVETEC.Communication.BootLoader
                     ErrorCode = 2457;
                 }
                 CurrentState = State.ERROR;
+                // The reader closes the image file too.
+                sr?.Dispose();
             }
 
             return true;

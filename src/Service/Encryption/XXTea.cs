@@ -29,12 +29,12 @@ namespace LANVETEC.Service.Encryption
                 throw new ArgumentException("Password must be at least 16 bytes");
             }
 
-            // Input is zero-padded to whole 32-bit words, so the output length is rounded up to a
-            // multiple of 4: 5 bytes in gives 8 bytes out.
+            // Input is zero-padded to whole 32-bit words, at least two, so the output length is
+            // rounded up to a multiple of 4: 5 bytes in gives 8 bytes out, and so do 3.
             uint[] textUInt32 = ToLongs(text);
             if (textUInt32.Length == 1)
             {
-                textUInt32[0] = 0; // Algorithm doesn't work for n<2 so the single value is cleared
+                Array.Resize(ref textUInt32, 2); // Algorithm doesn't work for n<2, so a zero word is added
             }
 
             byte[] keyBytes = new byte[16];
