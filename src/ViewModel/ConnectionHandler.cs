@@ -204,7 +204,7 @@ namespace LANVETEC.ViewModel
                     _mainViewModel.EnableConnectUnitBtn = Visibility.Collapsed;
                     _mainViewModel.EnableDisconnectUnitBtn = Visibility.Visible;
                 }
-                else if(ConnectionText!= "Connection In Progress")
+                else if(ConnectionText!= "Not Connected")
                 {
                     _mainViewModel.EnableConnectUnitBtn = Visibility.Collapsed;
                     _mainViewModel.DisableMonitorUnit = Visibility.Visible;
@@ -460,7 +460,7 @@ namespace LANVETEC.ViewModel
                     _connectstatus = value;
                     UpdateConnectionDetails();
                 }
-                RaisePropertyChanged(nameof(ConnectionStatus));
+                RaisePropertyChanged(nameof(ConnectStatus));
 
 
             }
@@ -612,9 +612,13 @@ namespace LANVETEC.ViewModel
                 {
                    
                     resetConnection = true;
+                    // The semaphore is let go while waiting, so a loop that has not yet taken it
+                    // can take it, see resetConnection and end.
                     while (listenerSender != null && !listenerSender.IsCompleted)
                     {                     
+                        semaphore.Release();
                         await Task.Delay(100);
+                        await semaphore.WaitAsync();
                     }
                     ClientSocket.Close();
                     resetConnection = false;
@@ -1220,7 +1224,9 @@ namespace LANVETEC.ViewModel
             IsEnabled = false;
             if (!WifiConnectionService.Instance.WifiConnectionStatus)
             {
-                for (int retryCount = 0; retryCount < 3; retryCount++)             
+                // A join that succeeds on the last attempt gets one more pass, which opens the
+                // socket.
+                for (int retryCount = 0; retryCount < 3 || WifiConnectionService.Instance.WifiConnectionStatus; retryCount++)             
                 {             
                     if (!WifiConnectionService.Instance.WifiConnectionStatus)
                     {

@@ -58,10 +58,16 @@ namespace LANVETEC.ViewModel
 
         private void requestFaultHistoryData(object sender)
         {
-            if (!RetrieveFaultHistory())
+            // A thread-pool callback must not throw, or the process ends.
+            try
             {
-                FaultMonitorTimer.Dispose();
+                if (!RetrieveFaultHistory())
+                {
+                    FaultMonitorTimer.Dispose();
+                }
             }
+            catch (Exception)
+            { }
         }
     }
 }

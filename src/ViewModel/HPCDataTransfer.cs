@@ -1403,13 +1403,16 @@ namespace LANVETEC.ViewModel
                     // hides it.
                     StripTimer.Interval = 5000.0;
                     StripTimer.Enabled = true;
+                    StripTimer.Elapsed -= new ElapsedEventHandler(Time_Elapsed_SendToUnit);
                     StripTimer.Elapsed += new ElapsedEventHandler(Time_Elapsed_SendToUnit);
                 }
                 else if(snapshotfiledetails != null && !snapshotfiledetails.FileSaveSuccess)
                 {
                     SaveDescription = "Unable to store live snapshot!Please try again";
                     UpdateStateSaveUnit = true;
+                    StripTimer.Interval = 5000.0;
                     StripTimer.Enabled = true;
+                    StripTimer.Elapsed -= new ElapsedEventHandler(Time_Elapsed_SendToUnit);
                     StripTimer.Elapsed += new ElapsedEventHandler(Time_Elapsed_SendToUnit);
                  }
             }

@@ -787,6 +787,7 @@ namespace LANVETEC.ViewModel
                 }
                 RaisePropertyChanged();
                 RaisePropertyChanged(nameof(UnitSettingsBackground));
+                RaisePropertyChanged(nameof(UnitSettingsTextForeground));
             }
         }
         public bool EnableHeaderNavigation
@@ -942,6 +943,8 @@ namespace LANVETEC.ViewModel
                 _isSubmenuOpen = value;
                 RaisePropertyChanged();
                 RaisePropertyChanged(nameof(IsCrossButtonVisible));
+                RaisePropertyChanged(nameof(HomeHightlight));
+                RaisePropertyChanged(nameof(HomeImage));
                 // Closing the side menu folds every section, so the menu always reopens with all
                 // sections collapsed.
                 if (!IsSubmenuOpen)
@@ -2128,7 +2131,7 @@ namespace LANVETEC.ViewModel
                                 DisableMonitorUnit = Visibility.Visible;
                                 EnableMonitorUnit = Visibility.Hidden;
                             }
-                            ServiceLocator.Current.GetInstance<MainPageViewModel>().OpacityLiveMoitor = 13;
+                            ServiceLocator.Current.GetInstance<MainPageViewModel>().OpacityLiveMoitor = 1;
                             ServiceLocator.Current.GetInstance<ConnectionHandler>().OpacityBreadcrumb = 1;
                             ServiceLocator.Current.GetInstance<ConnectionHandler>().FrameOpacity = 1;
                         }

@@ -63,9 +63,10 @@ namespace LANVETEC.ViewModel
                 {
                     ServiceLocator.Current.GetInstance<MainPageViewModel>().ShowStrip = Visibility.Visible;
                     ServiceLocator.Current.GetInstance<MainPageViewModel>().StripDescription = "The Application must be connected to the HPC device in order to view the HPC information";
-                    // Each disconnected call creates a new timer. Elapsed is raised on a
+                    // Each disconnected call replaces the timer. Elapsed is raised on a
                     // thread-pool thread, and the handler disables the timer after its first tick,
                     // so the strip hides once after about 5 seconds.
+                    StripTimer?.Dispose();
                     StripTimer = new Timer();
                     StripTimer.Interval = 5000;
                     StripTimer.Enabled = true;
@@ -492,7 +493,10 @@ namespace LANVETEC.ViewModel
                     errorDecription = "UnknownError";
                     try
                     {
-                        BootloaderError.Instance.Errors.TryGetValue(BootloaderCommuniction.Instance.ErrorCode, out errorDecription);
+                        if (!BootloaderError.Instance.Errors.TryGetValue(BootloaderCommuniction.Instance.ErrorCode, out errorDecription))
+                        {
+                            errorDecription = "UnknownError";
+                        }
                     }
                     catch (Exception)
                     {
@@ -508,6 +512,7 @@ namespace LANVETEC.ViewModel
                     // These resets undo the dimming from ListFirmware so the main page is usable
                     // again after a failed flash.
                     isBootModeSet = false;
+                    GlobalData.IsFlashing = false;
                     ServiceLocator.Current.GetInstance<MainPageViewModel>().OpacityLiveMoitor = 1;
                     ServiceLocator.Current.GetInstance<ConnectionHandler>().FrameOpacity = 1;
                     ServiceLocator.Current.GetInstance<ConnectionHandler>().OpacityBreadcrumb = 1;
@@ -524,7 +529,8 @@ namespace LANVETEC.ViewModel
                 await Task.Delay(1);
 
             }
-            // Success is the only path that shows the done state and clears GlobalData.IsFlashing.
+            // Success is the only path that shows the done state; both exits clear
+            // GlobalData.IsFlashing.
             DoneVisible = true;
             GlobalData.IsFlashing = false;
             RaisePropertyChanged("DoneVisible");
