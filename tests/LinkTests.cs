@@ -82,6 +82,11 @@ namespace LANVETEC.Tests
             otherKey[0] ^= 0xFF;
             Assert.Equal(new byte[] { 0 }, await Login(demo, otherKey));
 
+            // Closing the link while an answer waits unread does not hang.
+            await demo.Write(ECPFrameService.GenerateRequestMessage(HPCConfigCode.CRPASS, 1000, 3).Content);
+            Assert.True(Task.Run(() => demo.Close()).Wait(2000));
+            demo.ReadSocket();
+
             // A single word is padded, not lost.
             Assert.Equal(new byte[] { 1, 2, 3, 0 }, XXTea.Decrypt(XXTea.Encrypt(new byte[] { 1, 2, 3 }, otherKey), otherKey).Take(4));
         }

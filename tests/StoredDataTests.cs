@@ -55,6 +55,11 @@ namespace LANVETEC.Tests
             Assert.Equal(new[] { "Heat Pump Controller", "Heat Pump Controller(2)", "Heat Pump Controller(3)" }, new[] { first, second, third });
             Assert.Equal(first, firstAgain);
             Assert.Equal(2, (await FileHandlingService.GetSnapshotFiles(first)).Count);
+
+            // A blank line in the device file does not lose the units listed around it.
+            File.AppendAllText(Path.Combine(dataFolder, "BRIVONOR_APP", "DeviceManagementFile"), Environment.NewLine);
+            Assert.Equal(first, (await FileHandlingService.SaveSnapshot("SN-1", new byte[] { 6 }, "CurrentSnapshot")).FolderName);
+            Assert.Equal(third, await DeviceListHandlingService.Instance.GetValueForKey("SN-3"));
         }
 
         [Fact]

@@ -205,7 +205,12 @@ namespace LANVETEC.Service {
         }
         private void NormalUpdateValuesCallback(object obj)
         {
-            bool result = NormalUpdateValues();
+            bool result;
+            // The drift takes the request lock, so no request reads a field it is changing.
+            lock (thisLock)
+            {
+                result = NormalUpdateValues();
+            }
             if (!result)
             {
                 // The timer is readonly and created only in the constructor, so after this the
@@ -324,7 +329,11 @@ namespace LANVETEC.Service {
         /// <param name="obj"></param>
         private void TestModeUpdateValuesCallback(object obj)
         {
-            bool result = TestModeUpdateValues();
+            bool result;
+            lock (thisLock)
+            {
+                result = TestModeUpdateValues();
+            }
             if (!result)
             {
                 TestModeUpdateTimer.Dispose();
@@ -345,8 +354,8 @@ namespace LANVETEC.Service {
                 return null;
             }
             ECPFrameService response = null;
-            // The lock orders concurrent ECP requests against each other. The 30-second timer
-            // callback changes the same fields without taking it.
+            // The lock orders concurrent ECP requests against each other and against the timer
+            // callbacks that change the same fields.
             lock (thisLock)
             {
                 response = null;
@@ -1485,12 +1494,12 @@ namespace LANVETEC.Service {
             return temperature;
         }
         /// <summary>
-        /// A negative value produces eight digits, for example -15 gives "FFFFFFF1", and values
-        /// above 0xFFFF produce more than four.
+        /// Four digits of the 16-bit value, so a negative value is its two's complement: -15 gives
+        /// "FFF1".
         /// </summary>
         private string FormatInt(int temperature)
         {
-            return temperature.ToString("X4");
+            return ((ushort)temperature).ToString("X4");
         }
         private byte[] GenerateTB_BLOCK()
         {
@@ -1498,8 +1507,7 @@ namespace LANVETEC.Service {
         }
         /// <summary>
         /// The result is eight four-digit temperatures, then eight zero bytes, two zero bytes, the
-        /// relay byte, the Eh2 byte and a trailing zero byte: 58 hex digits. A temperature below
-        /// zero lengthens it, as FormatInt shows.
+        /// relay byte, the Eh2 byte and a trailing zero byte: 58 hex digits.
         /// </summary>
         private string GenerateSCT_IOString()
         {
@@ -1534,12 +1542,11 @@ namespace LANVETEC.Service {
         {
             try
             {
-                // This is the same semaphore WriteAnswer holds while an answer is staged, so Close
-                // waits until ReadSocket has taken that answer.
-                semaphore.Wait();
                 // Marks the current buffer as consumed, so DataAvailable reports false until the
-                // next answer is staged.
+                // next answer is staged. This lets WriteAnswer end and release the semaphore it
+                // holds while an answer is staged, which Close then takes.
                 BytesRead = OutputBuffer.Length;
+                semaphore.Wait();
             }
             catch (Exception)
             {

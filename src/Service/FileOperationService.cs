@@ -251,15 +251,15 @@ namespace LANVETEC.Service
                     foreach (var item in files)
                     {
                         var oItem = item.Split('\\');
-                        // Timestamp, DateModified and DateModifiedWithSeconds all come from the
-                        // file's creation time here.
+                        // Timestamp comes from the file's creation time, DateModified and
+                        // DateModifiedWithSeconds from its last write.
                         var file = new BRIVONORFile()
                         {
                             FileName = oItem[oItem.Length - 1],
                             Path = filePath,
                             Timestamp = File.GetCreationTime(Path.Combine(osDirectory, item)),
-                            DateModified = File.GetCreationTime(Path.Combine(osDirectory, item)).ToString("MM/dd/yyyy hh:mm tt", new CultureInfo("en-US"))
-                            , DateModifiedWithSeconds = File.GetCreationTime(Path.Combine(osDirectory, item))
+                            DateModified = File.GetLastWriteTime(Path.Combine(osDirectory, item)).ToString("MM/dd/yyyy hh:mm tt", new CultureInfo("en-US"))
+                            , DateModifiedWithSeconds = File.GetLastWriteTime(Path.Combine(osDirectory, item))
                         };
                         BRIVONORFileList.Add(file);
                     }
@@ -396,12 +396,13 @@ namespace LANVETEC.Service
         public async Task<bool> DeleteListofFolders(List<BRIVONORFolder> folderlist)
         {
             // Each DeleteDirectory catches its own errors, so one failing folder does not stop the
-            // rest, and the result is true regardless.
+            // rest, and the result is false if any failed.
+            bool status = true;
             foreach (var item in folderlist)
             {
-                await DeleteDirectory(item);
+                status &= await DeleteDirectory(item);
             }
-            return true;
+            return status;
         }
 
         /// <summary>
@@ -411,12 +412,13 @@ namespace LANVETEC.Service
         /// <returns></returns>
         public async Task<bool> DeleteListofFiles(List<BRIVONORFile> filelist)
         {
-            // Each DeleteFile likewise catches its own errors, so the result is true regardless.
+            // Each DeleteFile likewise catches its own errors, so the result is false if any failed.
+            bool status = true;
             foreach (var item in filelist)
             {
-                await DeleteFile(item);
+                status &= await DeleteFile(item);
             }
-            return true;
+            return status;
         }
 
         /// <summary>
@@ -909,10 +911,10 @@ namespace LANVETEC.Service
         }
 
          /// <summary>
-         /// Trims a full file path back to the "BRIVONOR" segment plus the one after it, with a
-         /// "C:\" drive prefix. Example: "C:\A\BRIVONOR\S\f.xml" splits into C:, A, BRIVONOR, S and
-         /// f.xml. IndexOf gives 2, Take(4) keeps C: through S, and Skip(1) drops the drive, so the
-         /// result is "C:\A\BRIVONOR\S".
+         /// Trims a full file path back to the "BRIVONOR" segment plus the one after it, keeping
+         /// its drive. Example: "C:\A\BRIVONOR\S\f.xml" splits into C:, A, BRIVONOR, S and f.xml.
+         /// IndexOf gives 2, Take(4) keeps C: through S, and Skip(1) drops the drive, which is put
+         /// back with its separator, so the result is "C:\A\BRIVONOR\S".
          /// </summary>
          string GetMainDirectoryPath(string filePath)
         {
@@ -925,7 +927,7 @@ namespace LANVETEC.Service
                 I = Array.IndexOf(filepathArray, "BRIVONOR");
                 seriespath = I + 2;
                 var filepath = filepathArray.Take(seriespath).ToArray();
-                var xyz = "C:\\";
+                var xyz = filepathArray[0] + "\\";
                 return xyz + Path.Combine(filepath.Skip(1).ToArray());
             }
             return null;

@@ -82,7 +82,7 @@ namespace LANVETEC.Service
         {
             if (!IsWiFiAccessable)
             {
-                WifiNotAccessable = false;
+                WifiNotAccessable = true;
                 // A new empty collection is returned here, not witO, so the previously listed
                 // networks are left as they were.
                 return new ObservableCollection<WifiItem>();

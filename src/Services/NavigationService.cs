@@ -290,10 +290,15 @@ namespace LANVETEC.Services
             // again.
             if (HistoryList.Count > 0 && HistoryList.Count != 1)
             {
-                // Drops the current page, then shows the one before it. For example, [Main Page,
+                // Drops the current page, then shows the last one left. For example, [Main Page,
                 // Live Monitor, Fault History] becomes [Main Page, Live Monitor] and Live Monitor
                 // is shown. NavigateTo finds that key already present and does not add it again.
-                HistoryList.RemoveAt(HistoryList.Count - 1);
+                // A revisited page is not last in the list, so it is removed where it stands; Main
+                // Page stays first, and the last entry goes instead.
+                if (CurrentPageKey == "Main Page" || !HistoryList.Remove(CurrentPageKey))
+                {
+                    HistoryList.RemoveAt(HistoryList.Count - 1);
+                }
                 NavigateTo(HistoryList.Last());
             }
             else

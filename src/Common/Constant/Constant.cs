@@ -46,8 +46,8 @@ namespace LANVETEC.Common.Constant
         protected const int TestModeTimerIntervall = 10;
         protected const int UpdateTemperatureRange = 10;
         protected const int StatusChangeChance = 200;
-        protected const int MaxTemperature = -16;
-        protected const int MinTemperature = 120;
+        protected const int MaxTemperature = 120;
+        protected const int MinTemperature = -16;
 
         protected int BlowerRPM;
         /// <summary>

@@ -28,20 +28,21 @@ namespace LANVETEC.Service.FileOperation
             await StaticFileOperation.CreateFileIfNotExists(deviceManagementFile);
         }
         /// <summary>
-        /// This is async void, so callers cannot await it. The appends may still be running after
-        /// they return.
+        /// Callers await it, so the file is whole before they read or update it again. The loop
+        /// works on the list it started with, even if a lookup replaces the shared one meanwhile.
         /// </summary>
-        public async void AppendDictionaryToFile()
+        public async Task AppendDictionaryToFile()
         {
-            if (SerializableDictionary<string, string>.DeviceList != null && SerializableDictionary<string, string>.DeviceList.Count > 0)
+            SerializableDictionary<string, string> deviceList = SerializableDictionary<string, string>.DeviceList;
+            if (deviceList != null && deviceList.Count > 0)
             {
-                for (int i = 0; i < SerializableDictionary<string, string>.DeviceList.Count; i++)
+                for (int i = 0; i < deviceList.Count; i++)
                 {
                     // One entry per serialized dictionary. XmlWriter does not indent by default,
                     // so each entry stays on one line, and ReadDictionaryFromFile1 can parse the
                     // file line by line.
                     SerializableDictionary<string, string> tempDict = new SerializableDictionary<string, string>();
-                    var keyValuePair = SerializableDictionary<string, string>.DeviceList.ElementAtOrDefault(i);
+                    var keyValuePair = deviceList.ElementAtOrDefault(i);
                     tempDict.Add(keyValuePair.Key, keyValuePair.Value);
                     string data = XmlSerializeToString1(tempDict);
                     await StaticFileOperation.AppendLineIntoFile(deviceManagementFile, data);
@@ -78,8 +79,12 @@ namespace LANVETEC.Service.FileOperation
                     foreach (var item in data)
                     {
                         SerializableDictionary<string, string> TestLst = XmlDeserializeFromString1(deviceCollection, item);
-                        // Only the first entry of each parsed line is kept.
-                        deviceCollection.Add(TestLst.FirstOrDefault().Key, TestLst.FirstOrDefault().Value);
+                        // Only the first entry of each parsed line is kept; a blank or unreadable
+                        // line is skipped.
+                        if (TestLst != null)
+                        {
+                            deviceCollection.Add(TestLst.FirstOrDefault().Key, TestLst.FirstOrDefault().Value);
+                        }
                     }
                     return deviceCollection;
                 }
@@ -106,7 +111,7 @@ namespace LANVETEC.Service.FileOperation
                             SerializableDictionary<string, string>.DeviceList.Remove(folder.SerialNumber);
                         }
                     }
-                    AppendDictionaryToFile();
+                    await AppendDictionaryToFile();
                     return true;                    
                 }
             }
@@ -135,7 +140,7 @@ namespace LANVETEC.Service.FileOperation
                         SerializableDictionary<string, string>.DeviceList.Remove(folder.SerialNumber);
                         SerializableDictionary<string, string>.DeviceList.Add(newElement.FirstOrDefault().Key, newElement.FirstOrDefault().Value);
                         await StaticFileOperation.DeleteFile(deviceManagementFile);
-                        AppendDictionaryToFile();                        
+                        await AppendDictionaryToFile();                        
                         return true;                    
                     }
 

@@ -84,7 +84,7 @@ namespace LANVETEC.Service.FileOperation
                 if (!isValueAvailable)
                 {
                     SerializableDictionary<string, string>.DeviceList.Add(serialNumber, FolderName);
-                    DeviceListHandlingService.Instance.AppendDictionaryToFile();
+                    await DeviceListHandlingService.Instance.AppendDictionaryToFile();
                 }
                 fileSaveDetails.FolderName = FolderName;
                 fileSaveDetails.FileName = FileName;
@@ -149,7 +149,7 @@ namespace LANVETEC.Service.FileOperation
                 if(!isValueAvailable)
                 {
                     SerializableDictionary<string, string>.DeviceList.Add(serialNumber, FolderName);
-                    DeviceListHandlingService.Instance.AppendDictionaryToFile();
+                    await DeviceListHandlingService.Instance.AppendDictionaryToFile();
                 }
                 fileSaveDetails.FolderName = FolderName;
                 fileSaveDetails.FileName = FileName;
@@ -193,7 +193,7 @@ namespace LANVETEC.Service.FileOperation
                 if (!isValueAvailable)
                 {
                     SerializableDictionary<string, string>.DeviceList.Add(serialNumber, FolderName);
-                    DeviceListHandlingService.Instance.AppendDictionaryToFile();
+                    await DeviceListHandlingService.Instance.AppendDictionaryToFile();
                 }
                 fileSaveDetails.FolderName = FolderName;
                 fileSaveDetails.FileName = FileName;
@@ -243,7 +243,7 @@ namespace LANVETEC.Service.FileOperation
                 if (!isValueAvailable)
                 {
                     SerializableDictionary<string, string>.DeviceList.Add(serialNumber, FolderName);
-                    DeviceListHandlingService.Instance.AppendDictionaryToFile();
+                    await DeviceListHandlingService.Instance.AppendDictionaryToFile();
                 }           
                 fileSaveDetails.FolderName = FolderName;
                 fileSaveDetails.FileName = FileName;
