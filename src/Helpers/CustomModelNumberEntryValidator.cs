@@ -49,8 +49,11 @@ namespace LANVETEC.Helpers
                     // That gives segments of 5, 4, 6 and 22 characters (5+1+4+1+6+1+22 = 40).
                     if (Chararray.Count(r => r == ('-')) == 3 && Chararray.GetValue(5).ToString() == "-" && Chararray.GetValue(10).ToString() == "-" && Chararray.GetValue(17).ToString() == "-")
                     {
-                        // A valid entry leaves Desired.EntryValid and ButtonsOpacity unchanged.
+                        // A valid entry clears an earlier invalid mark, and the settings
+                        // validation sets ButtonsOpacity again.
                         OpacityButton = 1;
+                        ConfigureUnit.Instance.Desired.EntryValid = true;
+                        CommonServiceLocator.ServiceLocator.Current.GetInstance<ConfigureUnit>().ValidationConfigUnitSettings("Toggle");
                         return new ValidationResult(true, null);
                     }
                     ConfigureUnit.Instance.Desired.EntryValid = false;

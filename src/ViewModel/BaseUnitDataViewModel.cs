@@ -765,11 +765,14 @@ namespace LANVETEC.ViewModel
                     }
                     break;
             }
-            // This ignores the category. While either select-all box is checked, the folder and
-            // file delete buttons are both enabled.
-            if (SelectAllChecked || SelectAllFileChecked)
+            // This ignores the category. While a select-all box is checked, its own list's delete
+            // button is enabled.
+            if (SelectAllChecked)
             {
                 FolderDeleteOpacity = 1;
+            }
+            if (SelectAllFileChecked)
+            {
                 FileDeleteOpacity = 1;
             }
             // Always hides the Enablebutton-bound controls, even when no item was selected.

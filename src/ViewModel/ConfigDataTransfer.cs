@@ -585,7 +585,7 @@ namespace LANVETEC.ViewModel
             set
             {
                 _entryValid = value;
-                this.RaisePropertyChanged("ButtonsOpacity");
+                this.RaisePropertyChanged("EntryValid");
             }
         }
 
@@ -608,7 +608,7 @@ namespace LANVETEC.ViewModel
             set
             {
                 _isEntryEmpty = value;
-                this.RaisePropertyChanged("ButtonsOpacity");
+                this.RaisePropertyChanged("IsEntryEmpty");
             }
         }
 

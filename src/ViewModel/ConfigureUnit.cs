@@ -1298,6 +1298,7 @@ namespace LANVETEC.ViewModel
                                 // does not send the reset again.
                                 compressorRunTimeResetTimer.Interval = 100000;
                                 compressorRunTimeResetTimer.Enabled = true;
+                                compressorRunTimeResetTimer.Elapsed -= ResetCompressorTimeOut;
                                 compressorRunTimeResetTimer.Elapsed += ResetCompressorTimeOut;
                             }
                             break;
@@ -1308,8 +1309,9 @@ namespace LANVETEC.ViewModel
 
         private void ResetCompressorTimeOut(object sender, ElapsedEventArgs e)
         {
-            // Runs on a timer thread and acts only while the user's reset request is still set in
-            // Desired.
+            // Runs on a timer thread, once per acknowledgement, and acts only while the user's
+            // reset request is still set in Desired.
+            compressorRunTimeResetTimer.Stop();
             if (Desired.ResetCompressorRuntime == true)
             {
                 compressorRuntime = null;
@@ -1473,19 +1475,21 @@ namespace LANVETEC.ViewModel
                 }
                 else
                 {
+                    // A Fahrenheit text converted from a Celsius edit may hold a fraction, so it
+                    // is rounded to a whole degree the same way.
                     if (Desired.FreezeProtection != null && Current.FreezeProtection != Desired.FreezeProtection)
                     {
-                        AddUpdateMessage(GenerateWriteMessage(HPCConfigCode.FREEZE_PROTECT_SW, BitConverter.GetBytes(Convert.ToInt32(Desired.FreezeProtection))));
+                        AddUpdateMessage(GenerateWriteMessage(HPCConfigCode.FREEZE_PROTECT_SW, BitConverter.GetBytes(Convert.ToInt32(Math.Round(Convert.ToDouble(Desired.FreezeProtection))))));
                     }
 
                     if (Desired.HRPackageSetPoint != null && Desired.HRPackageSetPoint != Current.HRPackageSetPoint)
                     {
-                        AddUpdateMessage(GenerateWriteMessage(HPCConfigCode.HRP_SP, BitConverter.GetBytes((float)Convert.ToInt32(Desired.HRPackageSetPoint))));
+                        AddUpdateMessage(GenerateWriteMessage(HPCConfigCode.HRP_SP, BitConverter.GetBytes((float)Convert.ToInt32(Math.Round(Convert.ToDouble(Desired.HRPackageSetPoint))))));
                     }
 
                     if (Desired.LowLoopSetPoint != null && Desired.LowLoopSetPoint != Current.LowLoopSetPoint)
                     {
-                        AddUpdateMessage(GenerateWriteMessage(HPCConfigCode.LWP_SP, BitConverter.GetBytes((float)Convert.ToInt32(Desired.LowLoopSetPoint))));
+                        AddUpdateMessage(GenerateWriteMessage(HPCConfigCode.LWP_SP, BitConverter.GetBytes((float)Convert.ToInt32(Math.Round(Convert.ToDouble(Desired.LowLoopSetPoint))))));
                     }
                 }
                 if (Current.HighEfficiencyMode != Desired.HighEfficiencyMode)
@@ -1870,7 +1874,9 @@ namespace LANVETEC.ViewModel
                             {
                                 // Requests the current run time so the confirmation can show it;
                                 // the reply sets compressorRuntime. Delay runs without being
-                                // awaited, so the command returns at once.
+                                // awaited, so the command returns at once. A run time cached from
+                                // an earlier reply is dropped, so Delay waits for this one.
+                                compressorRuntime = null;
                                 ConnectionHandler.Instance.SendRequest(HPCConfigCode.LRT_REFRIG, 1000, 3);
                                 Delay();
                             }
@@ -1925,7 +1931,7 @@ namespace LANVETEC.ViewModel
                 {
                     Current.ResetCompressorRuntime = Desired.ResetCompressorRuntime = false;
                     Current.Notify("ResetCompressorRuntimeStr");
-                    Desired.Notify("ResetCompressorRuntimeStr");
+                    Desired.Notify("ResetCompressorRuntime");
                     ServiceLocator.Current.GetInstance<MainPageViewModel>().OpacityLiveMoitor = 1.0;
                     ServiceLocator.Current.GetInstance<ConnectionHandler>().OpacityBreadcrumb = 1.0;
                     ConfigureUnit.Instance.OpacityConfigureUnit = 1.0;
@@ -1943,7 +1949,11 @@ namespace LANVETEC.ViewModel
                 {
                     Current.ResetCompressorRuntime = Desired.ResetCompressorRuntime = false;
                     Current.Notify("ResetCompressorRuntimeStr");
+                    Desired.Notify("ResetCompressorRuntime");
                 }
+                ServiceLocator.Current.GetInstance<MainPageViewModel>().OpacityLiveMoitor = 1.0;
+                ServiceLocator.Current.GetInstance<ConnectionHandler>().OpacityBreadcrumb = 1.0;
+                ConfigureUnit.Instance.OpacityConfigureUnit = 1.0;
             }
 
         }

@@ -417,11 +417,11 @@ namespace LANVETEC.ViewModel
             }
             else
             {
-                // The sensor list is rebuilt with every box cleared. The action state below
-                // follows tempcount, the count from the last single-box click, not the rebuilt
-                // list. For example, tempcount 1 turns on view, rename and delete, while 0 or 8
-                // dims all three.
+                // The sensor list is rebuilt with every box cleared, and the action state below
+                // follows its count. For example, tempcount 1 turns on view, rename and delete,
+                // while 0 or 8 dims all three.
                 SensorListAdd(false);
+                tempcount = SensorList.Count(x => x.IsChecked == true);
                 if (tempcount == 1)
                 {
                     OpacityDataManagementEye = 3;
@@ -436,7 +436,7 @@ namespace LANVETEC.ViewModel
                     OpacityDataManagementEye = 0.2;
                     OpacityDataManagementDelete = 3;
                     OpacityDataManagementRename = 0.2;
-                    HitDelete = false;
+                    HitDelete = true;
                     HitRename = false;
                     HitEye = false;
                 }
@@ -502,8 +502,8 @@ namespace LANVETEC.ViewModel
             // The command parameter must be a BRIVONORFolder; any other type throws
             // InvalidCastException here.
             SelectedFolder = (BRIVONORFolder)obj;
-            // If SensorList is still null, Count throws ArgumentNullException.
-            int c = SensorList.Count(x => x.IsChecked == true);
+            // Before select-all has built SensorList, no sensor is checked.
+            int c = SensorList?.Count(x => x.IsChecked == true) ?? 0;
             if (c == 1)
             {
                 tempcount = c;
