@@ -68,8 +68,8 @@ namespace LANVETEC.View
 
 
         /// <summary>
-        /// The two known policy links are sent to local copies under the same Resources\Documents
-        /// folder. Any other address is left to load as requested.
+        /// The two known policy links are cancelled and sent to local copies under the same
+        /// Resources\Documents folder. Any other address is left to load as requested.
         /// </summary>
         private void dfWebViewer_Navigating(object sender, NavigatingCancelEventArgs e)
         {
@@ -80,12 +80,14 @@ namespace LANVETEC.View
             {
                                  
                 var principles = dir + "\\Resources\\Documents\\ixdalin_principles.pdf";
+                e.Cancel = true;
                 dfWebViewer.Navigate("file:///" + principles);
             }
 
             if (geturl == "http://www.ixdalin.example/media/en/com/sustainability/download_and_order_1/basic_principles_of_social_responsibilities_en.pdf")
             {
                 var responsibility = dir + "\\Resources\\Documents\\ixdalin_responsibilities.pdf";
+                e.Cancel = true;
                 dfWebViewer.Navigate("file:///" + responsibility);
             }
         }

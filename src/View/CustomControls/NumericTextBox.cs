@@ -430,11 +430,11 @@ namespace LANVETEC.View.CustomControls
                 }
 
                 // Interval only switches the step rule on, and the step is fixed at 5, so 25
-                // passes and 27 fails. Positive values on this path are not compared with Min or
-                // Max, while zero falls through to the range check below.
+                // passes and 27 fails. Values on this path must also lie within Min and Max, while
+                // zero falls through to the range check below.
                 if (Interval > 0 && vvalue != 0)
                 {
-                    if (vvalue % 5 != 0)
+                    if (vvalue % 5 != 0 || vvalue < Min || vvalue > Max)
                     {
                         IsValid = false;
                         IsSameEntry = false;

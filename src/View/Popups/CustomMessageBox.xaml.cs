@@ -23,8 +23,8 @@ namespace LANVETEC.View.Popups
         /// </summary>
         private static CustomMessageBox _messageBox;
         /// <summary>
-        /// Read after ShowDialog returns and shared by every popup, so it holds whatever the last
-        /// click set.
+        /// Read after ShowDialog returns and shared by every popup. Each Show sets it to No, and a
+        /// click sets it to the button's answer.
         /// </summary>
         private static MessageBoxResult _result = MessageBoxResult.No;
         #region Ctor
@@ -110,7 +110,8 @@ namespace LANVETEC.View.Popups
                 SetVisibilityOfButtonsWithNoOk(Type);
             SetImageOfMessageBox(image);
 
-            // Blocks until a click handler closes the window.
+            // Blocks until a click handler closes the window. Closed any other way, it answers No.
+            _result = MessageBoxResult.No;
             _messageBox.ShowDialog();
 
             return _result;
@@ -215,7 +216,7 @@ namespace LANVETEC.View.Popups
             else
                 _result = MessageBoxResult.None;
 
-            _messageBox.Close();
+            Close();
         }
 
         private void SetImage(string imageName)

@@ -18,11 +18,12 @@ namespace LANVETEC.View.Popups
       try
       {
         InitializeComponent();
-        // Owned by the main window so it stays in front of it.
-        Owner = Application.Current.MainWindow;
         MessageTitle.Text = title;
         descriptionTextBlock.Text = description;
         btnNoOk.Content = positiveButtonText;
+        // Owned by the main window so it stays in front of it. Set last, as it throws while the
+        // main window has not been shown.
+        Owner = Application.Current.MainWindow;
       }
       catch (Exception)
       {

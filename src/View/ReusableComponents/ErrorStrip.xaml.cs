@@ -49,6 +49,11 @@ namespace LANVETEC.View.ReusableComponents
             {
                 try
                 {
+                    // A tick of a timer that a newer message has replaced changes nothing.
+                    if (source != _errorStrip.StripTimer)
+                    {
+                        return;
+                    }
                     // System.Timers.Timer repeats by default, so it is stopped after the first
                     // tick.
                     _errorStrip.StripTimer.Stop();
