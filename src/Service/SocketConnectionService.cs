@@ -177,8 +177,9 @@ namespace LANVETEC.Service
         {
             bool status = false;
             // Sends are serialized with Close, so the socket is not disposed in the middle of a
-            // send.
-            await semaphore.WaitAsync();
+            // send. The semaphore taken is the one released, even when Open has replaced it.
+            SemaphoreSlim taken = semaphore;
+            await taken.WaitAsync();
             try
             {
                 if (ConnectionStatus == true)
@@ -198,7 +199,7 @@ namespace LANVETEC.Service
             }
             finally
             {
-                semaphore.Release();
+                taken.Release();
             }
             return status;
         }
@@ -236,7 +237,8 @@ namespace LANVETEC.Service
         public bool Close()
         {
             bool status = false;
-            semaphore.Wait();
+            SemaphoreSlim taken = semaphore;
+            taken.Wait();
             try
             {
                 if (ConnectionStatus == true || Socket != null)
@@ -252,7 +254,7 @@ namespace LANVETEC.Service
             }
             finally
             {
-                semaphore.Release();
+                taken.Release();
             }
             return status;
         }

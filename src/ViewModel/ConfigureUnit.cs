@@ -414,6 +414,7 @@ namespace LANVETEC.ViewModel
                         // 30000 ms is 30 s before Time_Elapsed_Save hides the strip.
                         StripTimer.Interval = 30000;
                         StripTimer.Enabled = true;
+                        StripTimer.Elapsed -= Time_Elapsed_Save;
                         StripTimer.Elapsed += Time_Elapsed_Save;
                         // Also sets UpdateStateSave so the strip stays visible until the save
                         // state is reset.
@@ -449,6 +450,7 @@ namespace LANVETEC.ViewModel
                         ServiceLocator.Current.GetInstance<MainPageViewModel>().ShowStrip = Visibility.Visible;
                         StripTimer.Interval = 30000;
                         StripTimer.Enabled = true;
+                        StripTimer.Elapsed -= Time_Elapsed_AfterImport;
                         StripTimer.Elapsed += Time_Elapsed_AfterImport;
                         UpdateStateSave = true;
                     }
@@ -504,6 +506,8 @@ namespace LANVETEC.ViewModel
             _navigator = navigator;
             Instance = this;
             Instance.StripTimer = new Timer();
+            // Each strip is hidden once; Enabled = true starts the count again for the next one.
+            Instance.StripTimer.AutoReset = false;
             Instance.compressorRunTimeResetTimer = new Timer();
             SendToUnitOpacity = 1.0;
             OpacityConfigureUnit = 1.0;
@@ -1271,6 +1275,7 @@ namespace LANVETEC.ViewModel
                     // The 5 s set here is replaced by the 30 s that the UpdateState setter
                     // assigns.
                     StripTimer.Interval = 5000;
+                    StripTimer.Elapsed -= Time_Elapsed_SendToUnit;
                     StripTimer.Elapsed += Time_Elapsed_SendToUnit;
                     UpdateState = true;
                     Instance.Desired.SaveButtonOpacity = 1.0;
@@ -2100,6 +2105,7 @@ namespace LANVETEC.ViewModel
                 // The save result stays in the strip for 5 s.
                 StripTimer.Interval = 5000;
                 StripTimer.Enabled = true;
+                StripTimer.Elapsed -= Time_Elapsed_Save;
                 StripTimer.Elapsed += Time_Elapsed_Save;
                 UpdateStateSave = true;
                 RaisePropertyChanged("UpdateStateSave");

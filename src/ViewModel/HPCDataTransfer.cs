@@ -3465,7 +3465,6 @@ namespace LANVETEC.ViewModel
                         var faultLogEntry = InterpretFault(faultDefinition);
                         if (faultLogEntry != null)
                         {
-                            faultLogEntry.Odd = FaultLog.Count % 2 == 0;
                             fullFaultLogEntries.Add(faultLogEntry);
                         }
                     }
@@ -3480,6 +3479,8 @@ namespace LANVETEC.ViewModel
                     bool snapshotFound = false;
                     foreach (var faultEntry in fullFaultLogEntriesListOrderByDate)
                     {
+                        // Rows alternate in the order they are shown.
+                        faultEntry.Odd = FaultLog.Count % 2 == 0;
                         // The newest snapshot-flagged entry keeps the flag and supplies the name
                         // and time used by the FAULT_SNAPSHOT save.
                         if (faultEntry.Snapshot)
@@ -3499,6 +3500,7 @@ namespace LANVETEC.ViewModel
                                 // Older snapshot entries are added as new Fault objects with the
                                 // flag cleared.
                                 Fault newFaultEntry = new Fault(faultEntry.ID, faultEntry.IDString, faultEntry.DisplayName, faultEntry.Snapshot, faultEntry.Description, faultEntry.Timestamp, faultEntry.Timestampin24hr);
+                                newFaultEntry.Odd = faultEntry.Odd;
                                 FaultLog.Add(newFaultEntry);
                             }
                         }
@@ -3658,11 +3660,13 @@ namespace LANVETEC.ViewModel
         }
 
         /// <summary>
-        /// Thread-pool callback. When the flag has been cleared, the timer disposes itself.
+        /// Thread-pool callback. When both poll flags are cleared, the timer disposes itself.
         /// </summary>
         private void requestLiveMonitorData(object sender)
         {
-            if (!RetrieveMonitorData())
+            // A late tick leaves the field alone while a poll is wanted again: StartTimer has then
+            // disposed this timer and put the new one there.
+            if (!RetrieveMonitorData() && !Instance.MonitorTimer && !Instance.MonitorForDataGraphTimer)
             {
                 liveMonitorTimer.Dispose();
             }
@@ -3670,7 +3674,7 @@ namespace LANVETEC.ViewModel
 
         private void requestLiveMonitorDataForGraph(object sender)
         {
-            if (!RetrieveMonitorDataForGraph())
+            if (!RetrieveMonitorDataForGraph() && !Instance.MonitorTimer && !Instance.MonitorForDataGraphTimer)
             {
                 liveMonitorTimer.Dispose();
             }

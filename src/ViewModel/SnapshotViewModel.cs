@@ -412,6 +412,10 @@ namespace LANVETEC.ViewModel
             }
             catch (Exception)
             {
+                // A failed folder delete or reload still brings the dimmed page back.
+                OpacityStoredSnapshotFolder = 1;
+                ServiceLocator.Current.GetInstance<MainPageViewModel>().OpacityLiveMoitor = 1;
+                ServiceLocator.Current.GetInstance<ConnectionHandler>().OpacityBreadcrumb = 1;
             }
         }
 

@@ -403,9 +403,9 @@ namespace LANVETEC.ViewModel
             RaisePropertyChanged("DoneVisible");
             Application.Current.Dispatcher.Invoke(() =>
             {
-                // The progress popup is hidden rather than closed. FirmwareUpdateTrigger creates a
-                // new one for each flash.
-                popWindow.Hide();
+                // FirmwareUpdateTrigger creates a new progress popup for each flash, so this one
+                // is closed.
+                popWindow.Close();
             });
             CheckForUpdateUnitOpacity = 1;
             ServiceLocator.Current.GetInstance<MainPageViewModel>().OpacityLiveMoitor = 1;
