@@ -55,7 +55,7 @@ namespace LANVETEC.Service
                 this.length = Math.Min(message.Length - 2, Math.Max(6, (int)message[LENGTH_INDEX]));
                 this.source = (Address) message[SOURCE_INDEX];
                 this.destination = (Address) message[DESTINATION_INDEX];
-                this.flags = CalucalateFlags(message[FLAGS_INDEX]);
+                this.flags = CalculateFlags(message[FLAGS_INDEX]);
                 // The two bytes are swapped before BitConverter so that a little-endian host reads
                 // the code high byte first. This matches ByteArray, which writes the high byte at
                 // CONFIG_CODE_INDEX.
@@ -115,14 +115,14 @@ namespace LANVETEC.Service
         {
             this.RetryTimeout = timeout;
             this.RetryCount = count;
-            // Flags must be set before SetPayload1, because SetFlags replaces the whole set and
-            // would drop the PAYLOAD_NOT_COMPLETE flag that SetPayload1 adds.
+            // Flags must be set before SetPayload, because SetFlags replaces the whole set and
+            // would drop the PAYLOAD_NOT_COMPLETE flag that SetPayload adds.
             SetFlags(flags);
             this.destination = destination;
             this.source = source;
             this.ConfigCode = cmd;
             this.payloadLength = payload.Length;
-            this.SetPayload1(payload);
+            this.SetPayload(payload);
             this.Content = ByteArray();
         }
 
@@ -138,7 +138,7 @@ namespace LANVETEC.Service
             return this.flags.Contains(Flag.RESPONSE);
         }
 
-        private HashSet<Flag> CalucalateFlags(byte value)
+        private HashSet<Flag> CalculateFlags(byte value)
         {
             var flags = new HashSet<Flag>();
             Flag[] allValues = (Flag[])Enum.GetValues(typeof(Flag));
@@ -343,7 +343,7 @@ namespace LANVETEC.Service
         }
 
         /// <summary>
-        /// Like SetPayload1, this sets length to the first frame's length.
+        /// Sets length to the first frame's length.
         /// </summary>
         public void SetPayload(byte[] payload)
         {
@@ -362,28 +362,6 @@ namespace LANVETEC.Service
                 byte[] currentPayload = new byte[currentPayloadLenght];
                 Array.Copy(payload, i*248, currentPayload, 0, currentPayloadLenght);
                 payloadList.Add(currentPayload);
-            }
-        }
-
-        public void SetPayload1(byte[] payload)
-        {
-            payloadList.Clear();
-            this.payloadLength = payload.Length;
-            int numberOfPayloads = Math.Max(1, (int)Math.Ceiling(payload.Length / 248d));
-            if (numberOfPayloads > 1)
-            {
-                flags.Add(Flag.PAYLOAD_NOT_COMPLETE);
-            }
-            // Length is the payload plus 6 header bytes, capped at one frame's maximum.
-            length = Math.Min(254, payloadLength + 6);
-            for (int i = 0; i < numberOfPayloads; ++i)
-            {
-                int currentPayloadLenght = Math.Min(248, payload.Length - i * 248);
-                byte[] currentPayload = new byte[currentPayloadLenght];
-               
-                Array.Copy(payload, i * 248, currentPayload, 0, currentPayloadLenght);
-                payloadList.Add(currentPayload);
-                
             }
         }
 
