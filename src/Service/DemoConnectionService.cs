@@ -24,7 +24,6 @@ namespace LANVETEC.Service {
         private System.Threading.Timer TestModeUpdateTimer;
         private System.Threading.Timer TestmodeDurationTimer;
         private System.Timers.Timer TestModeTimer;
-        private TimeConvert DemoSystemTime;
         private const string TAG = "DemoConnectionService: ";
         private DateTime date;
         private TimeSpan time;
@@ -248,9 +247,9 @@ namespace LANVETEC.Service {
             {
                 return null;
             }
-            // A leading byte of 252 selects the ECP frame path and 1 the bootloader path. Any
+            // A leading sync byte (252) selects the ECP frame path and 1 the bootloader path. Any
             // other first byte gets no answer.
-            if (content[0] == 252)
+            if (content[0] == ECPFrameService.SYNC_SIGNAL)
             {
                 // Any exception while parsing or answering is swallowed and ends in null, so Write
                 // stages nothing.
@@ -267,7 +266,7 @@ namespace LANVETEC.Service {
                 {
                 }
             }
-            else if (content[0] == 1)
+            else if (content[0] == BootloaderFrameService.SOH)
             {
                 try
                 {
@@ -406,45 +405,45 @@ namespace LANVETEC.Service {
                                 // index read from it, four bytes for hrpSP and lwpSP. A shorter
                                 // payload written earlier throws IndexOutOfRangeException here,
                                 // and the byte[] overload then sends no answer.
-                                byte[] array24 = new byte[95];
-                                array24[0] = this.cfmTon[0];
-                                array24[1] = this.cfmTon[1];
-                                array24[2] = this.fanReduction[0];
-                                array24[3] = this.dehumReduction[0];
-                                array24[4] = this.operMode[0];
-                                array24[5] = this.downstagingSW[0];
-                                array24[6] = this.hrpSW[0];
+                                byte[] configBlock = new byte[95];
+                                configBlock[0] = this.cfmTon[0];
+                                configBlock[1] = this.cfmTon[1];
+                                configBlock[2] = this.fanReduction[0];
+                                configBlock[3] = this.dehumReduction[0];
+                                configBlock[4] = this.operMode[0];
+                                configBlock[5] = this.downstagingSW[0];
+                                configBlock[6] = this.hrpSW[0];
                                 // hrpSP is held reversed by the HRP_SP write, so these four reads
                                 // give back the bytes as they were written.
-                                array24[7] = this.hrpSP[3];
-                                array24[8] = this.hrpSP[2];
-                                array24[9] = this.hrpSP[1];
-                                array24[10] = this.hrpSP[0];
-                                array24[11] = this.hrpSampleRate[0];
-                                array24[12] = this.smartStageSW[0];
-                                array24[13] = this.ehNum[0];
-                                array24[14] = this.ehTimerVal[0];
-                                array24[15] = this.ehTimerVal[1];
-                                array24[16] = this.lwpsw[0];
+                                configBlock[7] = this.hrpSP[3];
+                                configBlock[8] = this.hrpSP[2];
+                                configBlock[9] = this.hrpSP[1];
+                                configBlock[10] = this.hrpSP[0];
+                                configBlock[11] = this.hrpSampleRate[0];
+                                configBlock[12] = this.smartStageSW[0];
+                                configBlock[13] = this.ehNum[0];
+                                configBlock[14] = this.ehTimerVal[0];
+                                configBlock[15] = this.ehTimerVal[1];
+                                configBlock[16] = this.lwpsw[0];
                                 // lwpSP is held reversed by the LWP_SP write, so these four reads
                                 // give back the bytes as they were written.
-                                array24[17] = this.lwpSP[3];
-                                array24[18] = this.lwpSP[2];
-                                array24[19] = this.lwpSP[1];
-                                array24[20] = this.lwpSP[0];
-                                array24[21] = this.stkOutNum[0];
-                                array24[22] = this.tempUnits[0];
-                                array24[23] = this.lockResetSw[0];
-                                array24[24] = this.freezeProtectSw[0];
-                                array24[28] = this.lpDelay[0];
-                                array24[29] = this.lpDelay[1];
-                                array24[33] = this.alarmType[0];
-                                array24[55] = this.htgCfmTon[0];
-                                array24[56] = this.htgCfmTon[1];
-                                array24[57] = this.HighEfficiencyMode[0];
-                                array24[68] = this.upstageTimer[0];
-                                array24[69] = this.upstageTimer[1];
-                                response = this.GenerateResponseMessage(message.ConfigCode, array24);
+                                configBlock[17] = this.lwpSP[3];
+                                configBlock[18] = this.lwpSP[2];
+                                configBlock[19] = this.lwpSP[1];
+                                configBlock[20] = this.lwpSP[0];
+                                configBlock[21] = this.stkOutNum[0];
+                                configBlock[22] = this.tempUnits[0];
+                                configBlock[23] = this.lockResetSw[0];
+                                configBlock[24] = this.freezeProtectSw[0];
+                                configBlock[28] = this.lpDelay[0];
+                                configBlock[29] = this.lpDelay[1];
+                                configBlock[33] = this.alarmType[0];
+                                configBlock[55] = this.htgCfmTon[0];
+                                configBlock[56] = this.htgCfmTon[1];
+                                configBlock[57] = this.HighEfficiencyMode[0];
+                                configBlock[68] = this.upstageTimer[0];
+                                configBlock[69] = this.upstageTimer[1];
+                                response = this.GenerateResponseMessage(message.ConfigCode, configBlock);
                                 break;
                             }
                         case HPCConfigCode.CFM_TON:
@@ -651,26 +650,26 @@ namespace LANVETEC.Service {
                                 // Hrp, Cs1, Cs2 and Rv as 0 or 1; 14 and 15 the blower value; 23
                                 // to 29 the seven fault bytes; 30 the mode ID; 37 to 62 the timer
                                 // pairs.
-                                byte[] array12 = new byte[95];
-                                array12[0] = (byte)(testMode ? 1 : 0);
-                                array12[2] = (byte)(Lp ? 1 : 0);
-                                array12[3] = (byte)(Hrp ? 1 : 0);
-                                array12[6] = (byte)(Cs1 ? 1 : 0);
-                                array12[7] = (byte)(Cs2 ? 1 : 0);
-                                array12[9] = (byte)(Rv ? 1 : 0);
+                                byte[] fastMonitorBlock = new byte[95];
+                                fastMonitorBlock[0] = (byte)(testMode ? 1 : 0);
+                                fastMonitorBlock[2] = (byte)(Lp ? 1 : 0);
+                                fastMonitorBlock[3] = (byte)(Hrp ? 1 : 0);
+                                fastMonitorBlock[6] = (byte)(Cs1 ? 1 : 0);
+                                fastMonitorBlock[7] = (byte)(Cs2 ? 1 : 0);
+                                fastMonitorBlock[9] = (byte)(Rv ? 1 : 0);
                                 // These are the two bytes of FormatInt(BlowerRPM), for example
                                 // 1200 gives "04B0". UpdateValues keeps the value below 1500
                                 // (0x05DC), so four hex digits are enough.
-                                array12[14] = HPCConverterService.HexStringToByteArray(FormatInt(BlowerRPM))[0];
-                                array12[15] = HPCConverterService.HexStringToByteArray(FormatInt(BlowerRPM))[1];
-                                array12[30] = this.operationMode.ID;
-                                array12[23] = this.activeFaults[0];
-                                array12[24] = this.activeFaults[1];
-                                array12[25] = this.activeFaults[2];
-                                array12[26] = this.activeFaults[3];
-                                array12[27] = this.activeFaults[4];
-                                array12[28] = this.activeFaults[5];
-                                array12[29] = this.activeFaults[6];
+                                fastMonitorBlock[14] = HPCConverterService.HexStringToByteArray(FormatInt(BlowerRPM))[0];
+                                fastMonitorBlock[15] = HPCConverterService.HexStringToByteArray(FormatInt(BlowerRPM))[1];
+                                fastMonitorBlock[30] = this.operationMode.ID;
+                                fastMonitorBlock[23] = this.activeFaults[0];
+                                fastMonitorBlock[24] = this.activeFaults[1];
+                                fastMonitorBlock[25] = this.activeFaults[2];
+                                fastMonitorBlock[26] = this.activeFaults[3];
+                                fastMonitorBlock[27] = this.activeFaults[4];
+                                fastMonitorBlock[28] = this.activeFaults[5];
+                                fastMonitorBlock[29] = this.activeFaults[6];
                                 // Every timer moves by one step per fast-monitor read, not per
                                 // second. The single TIMER_* reads below report the current values
                                 // without advancing them.
@@ -679,47 +678,47 @@ namespace LANVETEC.Service {
                                 // lower 16 bits. For example, 300 = 0x012C becomes 01-2C.
                                 // Countdowns never go below zero, so no sign bits are sent.
                                 byte[] bytes = BitConverter.GetBytes(this.timerRANDOMS_START);
-                                array12[37] = bytes[1];
-                                array12[38] = bytes[0];
+                                fastMonitorBlock[37] = bytes[1];
+                                fastMonitorBlock[38] = bytes[0];
                                 bytes = BitConverter.GetBytes(this.timerCSX);
-                                array12[39] = bytes[1];
-                                array12[40] = bytes[0];
+                                fastMonitorBlock[39] = bytes[1];
+                                fastMonitorBlock[40] = bytes[0];
                                 bytes = BitConverter.GetBytes(this.timerCSX2Y);
-                                array12[41] = bytes[1];
-                                array12[42] = bytes[0];
+                                fastMonitorBlock[41] = bytes[1];
+                                fastMonitorBlock[42] = bytes[0];
                                 bytes = BitConverter.GetBytes(this.timerLWT);
-                                array12[43] = bytes[1];
-                                array12[44] = bytes[0];
+                                fastMonitorBlock[43] = bytes[1];
+                                fastMonitorBlock[44] = bytes[0];
                                 bytes = BitConverter.GetBytes(this.timerEWT);
-                                array12[45] = bytes[1];
-                                array12[46] = bytes[0];
+                                fastMonitorBlock[45] = bytes[1];
+                                fastMonitorBlock[46] = bytes[0];
                                 bytes = BitConverter.GetBytes(this.timerASC);
-                                array12[47] = bytes[1];
-                                array12[48] = bytes[0];
+                                fastMonitorBlock[47] = bytes[1];
+                                fastMonitorBlock[48] = bytes[0];
                                 bytes = BitConverter.GetBytes(this.timerLPS_FLT);
-                                array12[49] = bytes[1];
-                                array12[50] = bytes[0];
+                                fastMonitorBlock[49] = bytes[1];
+                                fastMonitorBlock[50] = bytes[0];
                                 bytes = BitConverter.GetBytes(this.timerFZC_TRIP);
-                                array12[51] = bytes[1];
-                                array12[52] = bytes[0];
+                                fastMonitorBlock[51] = bytes[1];
+                                fastMonitorBlock[52] = bytes[0];
                                 bytes = BitConverter.GetBytes(this.timerFZE_TRIP);
-                                array12[53] = bytes[1];
-                                array12[54] = bytes[0];
+                                fastMonitorBlock[53] = bytes[1];
+                                fastMonitorBlock[54] = bytes[0];
                                 bytes = BitConverter.GetBytes(this.timerHRP);
-                                array12[55] = bytes[1];
-                                array12[56] = bytes[0];
+                                fastMonitorBlock[55] = bytes[1];
+                                fastMonitorBlock[56] = bytes[0];
                                 bytes = BitConverter.GetBytes(this.timerLLWP);
-                                array12[57] = bytes[1];
-                                array12[58] = bytes[0];
+                                fastMonitorBlock[57] = bytes[1];
+                                fastMonitorBlock[58] = bytes[0];
                                 // The test-mode counter counts up, so only its low 16 bits are
                                 // sent.
                                 bytes = BitConverter.GetBytes(this.timerTESTMODE);
-                                array12[59] = bytes[1];
-                                array12[60] = bytes[0];
+                                fastMonitorBlock[59] = bytes[1];
+                                fastMonitorBlock[60] = bytes[0];
                                 bytes = BitConverter.GetBytes(this.timerFACTORY_MODE);
-                                array12[61] = bytes[1];
-                                array12[62] = bytes[0];
-                                response = GenerateResponseMessage(message.ConfigCode, array12);
+                                fastMonitorBlock[61] = bytes[1];
+                                fastMonitorBlock[62] = bytes[0];
+                                response = GenerateResponseMessage(message.ConfigCode, fastMonitorBlock);
                                 break;
                             }
                         case HPCConfigCode.BUNCH_TEMPERATURE:
@@ -1228,7 +1227,7 @@ namespace LANVETEC.Service {
                             }
                         case HPCConfigCode.SYS_TIME:
                             {
-                                time = HPCConverterService.RetrieveTimeForDemo(message);
+                                time = HPCConverterService.RetrieveTimein24hrFormat(message);
                                 break;
                             }
                         case HPCConfigCode.SERIAL_NUM:

@@ -220,25 +220,19 @@ namespace LANVETEC.Service
             {
                 byte[] arr = response.GetPayload();
 
-                byte[] bHour = new byte[1];
-                bHour[0] = arr[0];
-
-                if (bHour[0] < 12)
+                if (arr[0] < 12)
                 {
                     value = new TimeSpan(arr[0], arr[1], arr[2]);
                     isAm = true;
                 }
-                else if (bHour[0] == 12)
+                else if (arr[0] == 12)
                 {
-                    arr[0] = bHour[0];
                     value = new TimeSpan(arr[0], arr[1], arr[2]);
                     isAm = false;
                 }
-                else if (bHour[0] > 12)
+                else if (arr[0] > 12)
                 {
-                    bHour[0] = (byte)(bHour[0] - 12);
-                    arr[0] = bHour[0];
-                    value = new TimeSpan(arr[0], arr[1], arr[2]);
+                    value = new TimeSpan(arr[0] - 12, arr[1], arr[2]);
                     isAm = false;
                 }
             }
@@ -261,26 +255,11 @@ namespace LANVETEC.Service
             try
             {
                 byte[] arr = response.GetPayload();
-                TimeSpan value = new TimeSpan(arr[0], arr[1], arr[2]);
-                return value;
+                return new TimeSpan(arr[0], arr[1], arr[2]);
             }
             catch (Exception e)
             {
                 return new TimeSpan(0,0,0);
-            }
-        }
-
-        public static TimeSpan RetrieveTimeForDemo(ECPFrameService response)
-        {
-            try
-            {
-                byte[] arr = response.GetPayload();
-                TimeSpan value = new TimeSpan(arr[0], arr[1], arr[2]);
-                return value;
-            }
-            catch (Exception e)
-            {
-                return new TimeSpan(0, 0, 0);
             }
         }
 
@@ -479,7 +458,6 @@ namespace LANVETEC.Service
             // into big-endian bytes, so "300" with "X4" gives {0x01,0x2C}. A negative number in
             // hex has eight digits, so "-1" gives four 0xFF bytes. Any failure gives an empty
             // array.
-            byte[] buffer = new byte[0];
             try
             {
                 int number = int.Parse(input);
@@ -488,7 +466,7 @@ namespace LANVETEC.Service
             }
             catch 
             {
-                return buffer;
+                return new byte[0];
             }
            
         }
