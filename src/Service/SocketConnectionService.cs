@@ -17,7 +17,6 @@ namespace LANVETEC.Service
     {
         public static SocketConnectionService Instance { get; } = new SocketConnectionService();
         private static Socket Socket;
-        private Task listener;
         private SemaphoreSlim semaphore = new SemaphoreSlim(1, 1);
         public bool IsSocketConnectionfailed { get; set; } = false;
         private readonly Queue<byte> InputStream = new Queue<byte>();
@@ -159,11 +158,9 @@ namespace LANVETEC.Service
             bool WriteStatus = await WriteData(message);
             if (WriteStatus == false)
             {
-                bool RetryStatus1 = await RetrySocketOpen();
-                if (RetryStatus1 == true)
+                if (await RetrySocketOpen())
                 {
-                    bool WriteStatus1 = await WriteData(message);
-                    return WriteStatus1;
+                    return await WriteData(message);
                 }
             }
             else
@@ -262,7 +259,7 @@ namespace LANVETEC.Service
         {
             lock (InputStream)
             {
-                return (InputStream.Count > 0) ? true : false;
+                return InputStream.Count > 0;
             }
         }
 

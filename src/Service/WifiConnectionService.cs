@@ -10,13 +10,13 @@ namespace LANVETEC.Service
 {
     /// <summary>
     /// The Wifi object, the selected access point and the auth request are static. Call order
-    /// matters: ScanWiFi, then GetSelectedAsscessPointFromSSID, then IsPaaswordRequired, then
+    /// matters: ScanWiFi, then GetSelectedAccessPointFromSSID, then IsPasswordRequired, then
     /// Connect.
     /// </summary>
     public class WifiConnectionService
     {
         private static int _overwrite = 0;
-        public ObservableCollection<WifiItem> witO = new ObservableCollection<WifiItem>();
+        public ObservableCollection<WifiItem> wifiItems = new ObservableCollection<WifiItem>();
         public IEnumerable<AccessPoint> accessPoints;
         public static Wifi wifiObj;
         public static AccessPoint selectedAP;
@@ -59,22 +59,14 @@ namespace LANVETEC.Service
         {
             get
             {
-                if (wifiObj.ConnectionStatus == WifiStatus.Connected)
-                {
-                    return true;
-                }
-                return false;
+                return wifiObj.ConnectionStatus == WifiStatus.Connected;
             }
         }
         public bool IsWiFiAccessable
         {
             get
             {
-                if (wifiObj.NoWifiAvailable)
-                {
-                    return false;
-                }
-                return true;
+                return !wifiObj.NoWifiAvailable;
             }
         }
 
@@ -83,11 +75,11 @@ namespace LANVETEC.Service
             if (!IsWiFiAccessable)
             {
                 WifiNotAccessable = true;
-                // A new empty collection is returned here, not witO, so the previously listed
+                // A new empty collection is returned here, not wifiItems, so the previously listed
                 // networks are left as they were.
                 return new ObservableCollection<WifiItem>();
             }
-            // Matches are appended to witO and never removed, so a network seen in an earlier scan
+            // Matches are appended to wifiItems and never removed, so a network seen in an earlier scan
             // stays listed after it goes out of range.
             foreach (string ss in ScanWiFi())
             {
@@ -98,13 +90,13 @@ namespace LANVETEC.Service
                 {
 
                     // Duplicates are detected with WifiItem's own equality.
-                    if (!witO.Contains(wifiItem))
+                    if (!wifiItems.Contains(wifiItem))
                     {
-                        witO.Add(wifiItem);
+                        wifiItems.Add(wifiItem);
                     }
                 }
             }
-            return witO;
+            return wifiItems;
         }
 
         public string[] ScanWiFi()
@@ -112,14 +104,13 @@ namespace LANVETEC.Service
             // Sorted strongest first. When several access points share a name, the lookup by SSID
             // picks the strongest one.
             accessPoints = wifiObj.GetAccessPoints().OrderByDescending(r => r.SignalStrength);
-            string[] ssid = accessPoints.Select(r => r.Name).ToArray();
-            return ssid;
+            return accessPoints.Select(r => r.Name).ToArray();
         }
         /// <summary>
         /// Needs accessPoints from a previous ScanWiFi. Returns false when that scan found nothing
         /// or no name matches.
         /// </summary>
-        public bool GetSelectedAsscessPointFromSSID(string ssid)
+        public bool GetSelectedAccessPointFromSSID(string ssid)
         {
             int index = 0;
             if (index > accessPoints.ToArray().Length || accessPoints.ToArray().Length == 0)
@@ -142,29 +133,19 @@ namespace LANVETEC.Service
         /// Creates authRequest for selectedAP. Both Connect overloads use it, so this must run
         /// first.
         /// </summary>
-        public bool IsPaaswordRequired()
+        public bool IsPasswordRequired()
         {
             authRequest = new AuthRequest(selectedAP);
 
-            if (authRequest.IsPasswordRequired)
-            {
-                return true;
-            }
-            return false;
+            return authRequest.IsPasswordRequired;
         }
         public bool IsProfileExist()
         {
-            if (selectedAP.HasProfile)
-            {
-
-                return true;
-            }
-            return false;
+            return selectedAP.HasProfile;
         }
         public bool PasswordValidationStatus(string password)
         {
-            bool passwordCSS = selectedAP.IsValidPassword(password);
-            return passwordCSS;
+            return selectedAP.IsValidPassword(password);
         }
         /// <summary>
         /// ConnectAsync returns before the connection is made, and OnConnectedComplete ignores the
@@ -269,13 +250,9 @@ namespace LANVETEC.Service
 
         public bool SsidConnectionStatus(string ssid)
         {
-            if (GetSelectedAsscessPointFromSSID(ssid))
+            if (GetSelectedAccessPointFromSSID(ssid))
             {
-                if (selectedAP.IsConnected)
-                {
-                    return true;
-                }
-                return false;
+                return selectedAP.IsConnected;
             }
             return false;
         }
@@ -290,9 +267,9 @@ namespace LANVETEC.Service
             WifiValidationStatus status = WifiValidationStatus.WifiIsNotAccessable;
             try
             {
-                if (GetSelectedAsscessPointFromSSID(ssid))
+                if (GetSelectedAccessPointFromSSID(ssid))
                 {
-                    if (IsPaaswordRequired())
+                    if (IsPasswordRequired())
                     {
                         if (PasswordValidationStatus(password))
                         {

@@ -1250,8 +1250,8 @@ namespace LANVETEC.ViewModel
                     }
                     else
                     {
-                        WifiConnectionService.Instance.GetSelectedAsscessPointFromSSID(_ssid);
-                        if (WifiConnectionService.Instance.IsPaaswordRequired())
+                        WifiConnectionService.Instance.GetSelectedAccessPointFromSSID(_ssid);
+                        if (WifiConnectionService.Instance.IsPasswordRequired())
                         {
                             if (WifiConnectionService.Instance.PasswordValidationStatus(_passwordx))
                             {
@@ -1282,8 +1282,8 @@ namespace LANVETEC.ViewModel
             }
             else
             {
-                WifiConnectionService.Instance.GetSelectedAsscessPointFromSSID(_ssid);
-                if (WifiConnectionService.Instance.IsPaaswordRequired())
+                WifiConnectionService.Instance.GetSelectedAccessPointFromSSID(_ssid);
+                if (WifiConnectionService.Instance.IsPasswordRequired())
                 {
                     if (WifiConnectionService.Instance.PasswordValidationStatus(_passwordx))
                     {
