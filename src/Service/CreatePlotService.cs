@@ -21,7 +21,7 @@ namespace LANVETEC.Service
         public const int LIVEDATA_TIME_INTERVALL = 25;
         public const int LIVEDATA_DATA_LENGTH = 36;
 
-        private LANVETEC.Model.ThermostatData[] Dots {
+        private ThermostatData[] Dots {
             get; set;
         }
         
@@ -44,13 +44,13 @@ namespace LANVETEC.Service
             try
             {
                 numberOfEntries = data.Length / LIVEDATA_DATA_LENGTH;
-                Dots = new LANVETEC.Model.ThermostatData[numberOfEntries];
+                Dots = new ThermostatData[numberOfEntries];
 
                 for (int k = 0; k < numberOfEntries; k++)
                 {
                     // Records are stored in reverse. With 3 records, record 0 becomes Dots[2], the
                     // newest point, and record 2 becomes Dots[0].
-                    Dots[numberOfEntries - 1 - k] = new LANVETEC.Model.ThermostatData(data.Skip(k * LIVEDATA_DATA_LENGTH).Take(LIVEDATA_DATA_LENGTH).ToArray());
+                    Dots[numberOfEntries - 1 - k] = new ThermostatData(data.Skip(k * LIVEDATA_DATA_LENGTH).Take(LIVEDATA_DATA_LENGTH).ToArray());
                 }
 
                 oxyPlotModel = CreatePlotModel(Dots, SeriesSensor, enablePlotSeries, DataEndtimestamp);
@@ -62,7 +62,7 @@ namespace LANVETEC.Service
             return oxyPlotModel;
         }
 
-        private OxyPlotModel CreatePlotModel(LANVETEC.Model.ThermostatData[] dot, LineSeries[] series, bool[] enablePlot, DateTime LiveDataEndtimestamp)
+        private OxyPlotModel CreatePlotModel(ThermostatData[] dot, LineSeries[] series, bool[] enablePlot, DateTime LiveDataEndtimestamp)
         {
             OxyPlotModel outPlotModel = new OxyPlotModel();
 
@@ -166,8 +166,7 @@ namespace LANVETEC.Service
                     // Each record must carry at least 8 temperature values.
                     series[j].Points.Add(new DataPoint(DateTimeAxis.ToDouble(endPt), dot[k].TemperatureValues[j]));
                     // Formatted in the current culture.
-                    string helpstring = dot[k].TemperatureValues[j].ToString();
-                    data[j + 1][k + 1] = helpstring;
+                    data[j + 1][k + 1] = dot[k].TemperatureValues[j].ToString();
                 }
 
                 data[9][k + 1] = dot[k].G;

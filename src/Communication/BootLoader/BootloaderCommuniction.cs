@@ -45,7 +45,7 @@ namespace LANVETEC.Communication.BootLoader
             }
         }
 
-        public int FalshLength;
+        public int FlashLength;
         public uint HexCurrLineNo, HexTotalLines;
         public string HexFile;
 
@@ -138,7 +138,7 @@ namespace LANVETEC.Communication.BootLoader
                     switch (CurrentState)
                     {
                         case State.APP_RUNNING:
-                            SetBootLoadFalg();
+                            SetBootLoadFlag();
                             break;
                         case State.BOOTLOADER_RUNNING:
                             Authenticate();
@@ -200,7 +200,7 @@ namespace LANVETEC.Communication.BootLoader
             return true;
         }
 
-        private void SetBootLoadFalg()
+        private void SetBootLoadFlag()
         {
             var requestFrame = new ECPFrameService(Address.SCT, Address.HPC, HPCConfigCode.BOOTLOAD_FLAG_SET,
                                                 new Flag[] { Flag.WRITE }, new byte[] { 0xA5, 0xB6 }, 2000, 3);
@@ -262,8 +262,8 @@ namespace LANVETEC.Communication.BootLoader
             }
 
             // Must stay equal to the 34 chars skipped in GetTotalLines.
-            FalshLength = 34;
-            var frameObj = GetNextHexRecord(FalshLength);
+            FlashLength = 34;
+            var frameObj = GetNextHexRecord(FlashLength);
 
             if (frameObj.Length == 0)
             {
@@ -280,9 +280,9 @@ namespace LANVETEC.Communication.BootLoader
         {
             // Must stay equal to the 400-char block size counted in GetTotalLines. The last block
             // may be shorter.
-            FalshLength = 400;
+            FlashLength = 400;
 
-            var frameObj = GetNextHexRecord(FalshLength);
+            var frameObj = GetNextHexRecord(FlashLength);
 
             if (frameObj.Length == 0)
             {
@@ -512,9 +512,7 @@ namespace LANVETEC.Communication.BootLoader
         /// </summary>
         private byte[] GetNextHexRecord(int BuffLen)
         {
-            byte[] ReadBuff ={ };
-
-            ReadBuff = new byte[0];
+            byte[] ReadBuff = new byte[0];
 
             string strBuff = "";
             Char[] C = new Char[1];

@@ -111,31 +111,29 @@ namespace LANVETEC.Service.Encryption
 
             uint q;
 
-            // The sum starts at rounds times delta, wrapping modulo 2^32, so it steps back through
-            // the same sums the encryption reached.
-            uint rounds = (6 + 52 / lenTxt) * delta; //// (Changed to Marek's more efficient algorithm)
+            // The sum starts at the round count times delta, wrapping modulo 2^32, so it steps
+            // back through the same sums the encryption reached.
+            uint sum = (6 + 52 / lenTxt) * delta; //// (Changed to Marek's more efficient algorithm)
 
-            uint sum = 0;   //// Initiation for decryption
+            uint e = 0;   //// Initiation for decryption
 
-            while (rounds != 0)
+            while (sum != 0)
             {
-                // Here rounds holds the running sum and sum holds the word index, the reverse of
-                // their roles in Encrypt.
-                q = (rounds >> 2) & 3;
-                sum = lenTxt - 1;
+                q = (sum >> 2) & 3;
+                e = lenTxt - 1;
                 // Words are processed from last to first, the reverse of Encrypt, each step
                 // undoing one addition.
-                for (; sum > 0; sum--)
+                for (; e > 0; e--)
                 {
-                    z = textUInt32[sum - 1];
-                    y = textUInt32[sum] -= ((z >> 5 ^ y << 2) + (y >> 3 ^ z << 4) ^ (rounds ^ y) + (key[(sum & 3) ^ q] ^ z));
+                    z = textUInt32[e - 1];
+                    y = textUInt32[e] -= ((z >> 5 ^ y << 2) + (y >> 3 ^ z << 4) ^ (sum ^ y) + (key[(e & 3) ^ q] ^ z));
                 }
 
                 z = textUInt32[lenTxt - 1];
-                y = textUInt32[0] -= ((z >> 5 ^ y << 2) + (y >> 3 ^ z << 4) ^ (rounds ^ y) + (key[(sum & 3) ^ q] ^ z));
+                y = textUInt32[0] -= ((z >> 5 ^ y << 2) + (y >> 3 ^ z << 4) ^ (sum ^ y) + (key[(e & 3) ^ q] ^ z));
                 // The loop ends when the sum returns to zero, after exactly the encryption's round
                 // count.
-                rounds -= delta;
+                sum -= delta;
             }
 
             // Zero padding added before encryption is still present, and the result is always a
