@@ -30,7 +30,7 @@ namespace LANVETEC.Model
         /// <summary>
         /// Reads what WriteXml wrote.
         /// </summary>
-        public static SerializableDictionary<string, string> ReadXml1(XmlReader reader)
+        public static SerializableDictionary<string, string> ReadXml(XmlReader reader)
         {
             var dictionary = new SerializableDictionary<string, string>();
             while (reader.Read())

@@ -21,7 +21,7 @@ namespace LANVETEC.Service.FileOperation
         private readonly BRIVONORFile deviceManagementFile = new BRIVONORFile
         {
             FileName = "DeviceManagementFile",
-            Path = Path.Combine("BRIVONOR_APP")
+            Path = "BRIVONOR_APP"
         };
         private async void CreateDeviceManagementFile()
         {
@@ -39,12 +39,12 @@ namespace LANVETEC.Service.FileOperation
                 for (int i = 0; i < deviceList.Count; i++)
                 {
                     // One entry per serialized dictionary. XmlWriter does not indent by default,
-                    // so each entry stays on one line, and ReadDictionaryFromFile1 can parse the
+                    // so each entry stays on one line, and ReadDictionaryFromFileLines can parse the
                     // file line by line.
                     SerializableDictionary<string, string> tempDict = new SerializableDictionary<string, string>();
                     var keyValuePair = deviceList.ElementAtOrDefault(i);
                     tempDict.Add(keyValuePair.Key, keyValuePair.Value);
-                    string data = XmlSerializeToString1(tempDict);
+                    string data = XmlSerializeDictionaryToString(tempDict);
                     await StaticFileOperation.AppendLineIntoFile(deviceManagementFile, data);
                 }
             }
@@ -60,12 +60,12 @@ namespace LANVETEC.Service.FileOperation
             {
                 SerializableDictionary<string, string> deviceCollection = new SerializableDictionary<string, string>();
                 data = await StaticFileOperation.ReadDataFromFile(deviceManagementFile);
-                deviceCollection = XmlDeserializeFromString1(deviceCollection, data);
+                deviceCollection = XmlDeserializeDictionaryFromString(deviceCollection, data);
                 return deviceCollection;
             }
             return null;
         }
-        public async Task<SerializableDictionary<string, string>> ReadDictionaryFromFile1()
+        public async Task<SerializableDictionary<string, string>> ReadDictionaryFromFileLines()
         {
             bool isFilePresent = await StaticFileOperation.IsFileAvailable(deviceManagementFile);
             string[] data;
@@ -78,12 +78,12 @@ namespace LANVETEC.Service.FileOperation
                 {
                     foreach (var item in data)
                     {
-                        SerializableDictionary<string, string> TestLst = XmlDeserializeFromString1(deviceCollection, item);
+                        SerializableDictionary<string, string> lineEntry = XmlDeserializeDictionaryFromString(deviceCollection, item);
                         // Only the first entry of each parsed line is kept; a blank or unreadable
                         // line is skipped.
-                        if (TestLst != null)
+                        if (lineEntry != null)
                         {
-                            deviceCollection.Add(TestLst.FirstOrDefault().Key, TestLst.FirstOrDefault().Value);
+                            deviceCollection.Add(lineEntry.FirstOrDefault().Key, lineEntry.FirstOrDefault().Value);
                         }
                     }
                     return deviceCollection;
@@ -100,7 +100,7 @@ namespace LANVETEC.Service.FileOperation
         {
             if (folderlist != null)
             {
-                SerializableDictionary<string, string>.DeviceList = await ReadDictionaryFromFile1();
+                SerializableDictionary<string, string>.DeviceList = await ReadDictionaryFromFileLines();
                 if (SerializableDictionary<string, string>.DeviceList != null)
                 {
                     await StaticFileOperation.DeleteFile(deviceManagementFile);
@@ -128,7 +128,7 @@ namespace LANVETEC.Service.FileOperation
                 if (folder != null)
                 {
                     SerializableDictionary<string, string> newElement = new SerializableDictionary<string, string>();
-                    SerializableDictionary<string, string>.DeviceList = await ReadDictionaryFromFile1();
+                    SerializableDictionary<string, string>.DeviceList = await ReadDictionaryFromFileLines();
                     if (SerializableDictionary<string, string>.DeviceList != null)
                     {                    
                         // When the serial number is absent, this is the default pair with a null
@@ -153,7 +153,7 @@ namespace LANVETEC.Service.FileOperation
             }
         }
 
-        public static string XmlSerializeToString1(SerializableDictionary<string, string> dictTobeSerialized)
+        public static string XmlSerializeDictionaryToString(SerializableDictionary<string, string> dictTobeSerialized)
         {
             try
             {
@@ -171,7 +171,7 @@ namespace LANVETEC.Service.FileOperation
                 return null;
             }
         }
-        public static SerializableDictionary<string, string> XmlDeserializeFromString1(object var, string objectData)
+        public static SerializableDictionary<string, string> XmlDeserializeDictionaryFromString(object var, string objectData)
         {
             try
             {
@@ -180,7 +180,7 @@ namespace LANVETEC.Service.FileOperation
                 settings.IgnoreProcessingInstructions = true;
                 using (TextReader reader = new StringReader(objectData))
                 {
-                    data = SerializableDictionary<string, string>.ReadXml1(XmlReader.Create(reader, settings));
+                    data = SerializableDictionary<string, string>.ReadXml(XmlReader.Create(reader, settings));
                 }
                 return data;
             }
@@ -196,7 +196,7 @@ namespace LANVETEC.Service.FileOperation
             bool isValueAvailable = false;
             // Rereads the file on every lookup and replaces the shared DeviceList. Returns null
             // when the file or the key is missing.
-            SerializableDictionary<string, string>.DeviceList = await Instance.ReadDictionaryFromFile1();
+            SerializableDictionary<string, string>.DeviceList = await Instance.ReadDictionaryFromFileLines();
             if (SerializableDictionary<string, string>.DeviceList != null && SerializableDictionary<string, string>.DeviceList.ContainsKey(key))
             {
                 isValueAvailable = SerializableDictionary<string, string>.DeviceList.TryGetValue(key, out FolderName);

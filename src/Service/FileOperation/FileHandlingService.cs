@@ -235,8 +235,8 @@ namespace LANVETEC.Service.FileOperation
                 BRIVONORFolder democonfigurationFolder = new BRIVONORFolder() { FolderName = "CONFIGURATION", Path = Path.Combine(FolderPath, FolderName) };
                 // The CONFIGURATION folder is removed when it holds files, so only the fixed demo
                 // configuration file remains after the write.
-                var ConfiguartionFolderList = await StaticFileOperation.FileList(democonfigurationFolder);
-                if (ConfiguartionFolderList.Count != 0)
+                var ConfigurationFolderList = await StaticFileOperation.FileList(democonfigurationFolder);
+                if (ConfigurationFolderList.Count != 0)
                     await StaticFileOperation.DeleteDirectory(democonfigurationFolder);
                 string serializedXML = XmlSerializeToString(currentConfig);
                 fileSaveSuccess = await StaticFileOperation.WriteDataIntoFile(configurationFile, serializedXML);
@@ -261,7 +261,7 @@ namespace LANVETEC.Service.FileOperation
         public static async Task<List<BRIVONORFolder>> GetAllFolders(BRIVONORFolder directory)
         {
             var folderList = await StaticFileOperation.DirectoryList(directory);
-            var dict = await DeviceListHandlingService.Instance.ReadDictionaryFromFile1();
+            var dict = await DeviceListHandlingService.Instance.ReadDictionaryFromFileLines();
             // Returns null, not an empty list, if either the folder listing or the device
             // dictionary could not be read.
             if (dict == null || folderList == null)
