@@ -21,8 +21,8 @@ namespace LANVETEC.Helpers
 
                 // Convert.ToDateTime parses with the current culture, so the stored text must be
                 // in that culture's format.
-                return getAppProperties.Contains("LastUpdateCheckDate") == true ? Convert.ToDateTime(Convert.ToString(getAppProperties.Split(';')[3].Split('=')[1])) 
-                                                                                                                                        == DateTime.MinValue ? "____" : Convert.ToDateTime(Convert.ToString(getAppProperties.Split(';')[3].Split('=')[1])).ToString("MM/dd/yyyy") : "____";
+                return getAppProperties.Contains("LastUpdateCheckDate") ? Convert.ToDateTime(getAppProperties.Split(';')[3].Split('=')[1]) 
+                                                                                                                                        == DateTime.MinValue ? "____" : Convert.ToDateTime(getAppProperties.Split(';')[3].Split('=')[1]).ToString("MM/dd/yyyy") : "____";
             }
             catch (Exception)
             {

@@ -37,8 +37,7 @@ namespace LANVETEC.Model
                 {
                     // The four bytes of each value are passed highest offset first: for i = 0 that
                     // is bytes 7, 6, 5 and 4.
-                    double Temperature = HPCConverterService.RetrieveTemperature(new byte[] { input[7 + (i * 4)], input[6 + (i * 4)], input[5 + (i * 4)], input[4 + (i * 4)] });
-                    TemperatureValues[i] = Temperature;
+                    TemperatureValues[i] = HPCConverterService.RetrieveTemperature(new byte[] { input[7 + (i * 4)], input[6 + (i * 4)], input[5 + (i * 4)], input[4 + (i * 4)] });
                 }
             }
         }

@@ -610,10 +610,9 @@ namespace LANVETEC.Service
                             // Takes the text between "(" and the final character, so "Heat Pump
                             // Controller(3)" yields "3". The closing bracket is assumed to be
                             // last.
-                            string numbWithMaterialType = foldername.Substring(Path.Combine(folderRootPath, "Heat Pump Controller(").Length, foldername.Length - Path.Combine(folderRootPath, "Heat Pump Controller(").Length - 1);
+                            string bracketText = foldername.Substring(Path.Combine(folderRootPath, "Heat Pump Controller(").Length, foldername.Length - Path.Combine(folderRootPath, "Heat Pump Controller(").Length - 1);
                             // Names whose bracket text is not an integer are ignored.
-                            bool b = int.TryParse(numbWithMaterialType, out Num);
-                            if (b)
+                            if (int.TryParse(bracketText, out Num))
                             {
                                 if (Num < maxValue)
                                 {
@@ -698,9 +697,8 @@ namespace LANVETEC.Service
                         {
                             // Takes the text between "(" and the last character, so "Live
                             // Snapshot(7)" gives "7".
-                            string numbWithPdfType = filname.Substring(fileNameWithBracket.Length, filname.Length - fileNameWithBracket.Length - 1);
-                            bool b = int.TryParse(numbWithPdfType, out Num);
-                            if (b)
+                            string bracketText = filname.Substring(fileNameWithBracket.Length, filname.Length - fileNameWithBracket.Length - 1);
+                            if (int.TryParse(bracketText, out Num))
                             {
                                 if (Num < maxValue)
                                 {
@@ -874,9 +872,8 @@ namespace LANVETEC.Service
                     {
                         if (filname.Length > fileNameWithBracket.Length)
                         {
-                            string numb = filname.Substring(fileNameWithBracket.Length,filname.Length - fileNameWithBracket.Length -1);
-                            bool b = int.TryParse(numb, out Num);
-                            if (b)
+                            string bracketText = filname.Substring(fileNameWithBracket.Length,filname.Length - fileNameWithBracket.Length -1);
+                            if (int.TryParse(bracketText, out Num))
                             {
                                 if (Num < maxValue)
                                 {
@@ -922,13 +919,11 @@ namespace LANVETEC.Service
             {
                 string[] filepathArray = filePath.Split('\\');
 
-                int I, seriespath;
                 // Exact, case-sensitive match on the first "BRIVONOR" segment.
-                I = Array.IndexOf(filepathArray, "BRIVONOR");
-                seriespath = I + 2;
-                var filepath = filepathArray.Take(seriespath).ToArray();
-                var xyz = filepathArray[0] + "\\";
-                return xyz + Path.Combine(filepath.Skip(1).ToArray());
+                int brivonorIndex = Array.IndexOf(filepathArray, "BRIVONOR");
+                var filepath = filepathArray.Take(brivonorIndex + 2).ToArray();
+                var drive = filepathArray[0] + "\\";
+                return drive + Path.Combine(filepath.Skip(1).ToArray());
             }
             return null;
         }

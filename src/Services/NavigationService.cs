@@ -477,7 +477,7 @@ namespace LANVETEC.Services
 
                         // Convert.ToInt32 turns a null position into 0, so a call without a
                         // position selects the first sub-page.
-                        var breadCrums = new List<BreadcrumbMenu>
+                        var breadcrumbs = new List<BreadcrumbMenu>
                         {
                             new BreadcrumbMenu(Convert.ToInt32(position))
                             {
@@ -510,23 +510,23 @@ namespace LANVETEC.Services
                         {
                             // Matches PageIdentificationName exactly. With _pageName "Live
                             // Monitor", only the first breadcrumb in the list can match.
-                            var breadCrumsTemp =
-                                breadCrums.Where(x => x.PageIdentificationName == name.ToString()).ToList();
+                            var matchingBreadcrumbs =
+                                breadcrumbs.Where(x => x.PageIdentificationName == name.ToString()).ToList();
 
                             ((ConnectionHandler)_mainFrame.DataContext).BreadcrumbTextHome = "Home";
-                            ((ConnectionHandler)_mainFrame.DataContext).BreadcrumbTextCurrentPage = breadCrumsTemp.FirstOrDefault()?.UnitNameParent  + ": " + breadCrumsTemp.FirstOrDefault()?.PageIdentificationName  ;
+                            ((ConnectionHandler)_mainFrame.DataContext).BreadcrumbTextCurrentPage = matchingBreadcrumbs.FirstOrDefault()?.UnitNameParent  + ": " + matchingBreadcrumbs.FirstOrDefault()?.PageIdentificationName  ;
 
                             // breadMenu is the same element that FirstOrDefault() returns, so
                             // PagePosition is read only when a match exists; with none, ?. skips
                             // GetSubPage. Example: position "2" gives "Monitor Unit : Live Monitor
                             // - Data".
                             BreadcrumbMenu breadMenu = null;
-                            foreach (var br in breadCrumsTemp)
+                            foreach (var br in matchingBreadcrumbs)
                             {
                                 breadMenu = br;
                                 break;
                             }
-                            ((ConnectionHandler)_mainFrame.DataContext).BreadcrumbTextCurrentPage = ((ConnectionHandler)_mainFrame.DataContext).BreadcrumbTextCurrentPage + " - " + breadCrumsTemp.FirstOrDefault()
+                            ((ConnectionHandler)_mainFrame.DataContext).BreadcrumbTextCurrentPage = ((ConnectionHandler)_mainFrame.DataContext).BreadcrumbTextCurrentPage + " - " + matchingBreadcrumbs.FirstOrDefault()
                                 ?.GetSubPage(breadMenu.PagePosition);
                         }
 
