@@ -31,7 +31,7 @@ namespace LANVETEC.Communication
             bool write = response.IsWriteMessage();
             if (code == HPCConfigCode.SNAPSHOT || code == HPCConfigCode.FAULT_SNAPSHOT)
             {
-                HPCDataTransfer.Instance.ProcessResponse1(response);
+                HPCDataTransfer.Instance.ProcessSnapshotResponse(response);
             }
             else if (code == HPCConfigCode.CHALLENGERESPONSE || code == HPCConfigCode.CRPASS)
             {

@@ -796,9 +796,9 @@ namespace LANVETEC.ViewModel
             ECPFrameService message = ECPFrameService.GenerateRequestMessage(code, timeout, retry);
             SendMessage(message);
         }
-        public void WriteCommand(HPCConfigCode code, byte[] v, ushort timeout, byte retry)
+        public void WriteCommand(HPCConfigCode code, byte[] payload, ushort timeout, byte retry)
         {
-            ECPFrameService message = ECPFrameService.GenerateWriteMessage(code, v, timeout, retry);
+            ECPFrameService message = ECPFrameService.GenerateWriteMessage(code, payload, timeout, retry);
             SendMessage(message);
         }
 

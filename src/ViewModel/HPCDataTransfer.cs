@@ -87,10 +87,6 @@ namespace LANVETEC.ViewModel
 
         bool testMode;
 
-        SolidColorBrush _faultNameForeGound;
-
-        SolidColorBrush _faultGrayForeGound;
-
         string SnapshotFaultName;
 
         Timer liveMonitorTimer;
@@ -1287,13 +1283,13 @@ namespace LANVETEC.ViewModel
 
             // "OFFLabel" means enter test mode. Any other parameter is treated as an exit request.
             // The parameter must not be null.
-            string param1 = param.ToString();
+            string mode = param.ToString();
             OpacityLiveMoitor = 0.3;
 
             ServiceLocator.Current.GetInstance<MainPageViewModel>().OpacityLiveMoitor = 0.3;
             ServiceLocator.Current.GetInstance<ConnectionHandler>().OpacityBreadcrumb = 0.3;
 
-            if (param1 == "OFFLabel")
+            if (mode == "OFFLabel")
             {
                 // The ten-second promise matches the test-mode limits that ProcessResponse passes
                 // to InterpretTimers.
@@ -1378,8 +1374,7 @@ namespace LANVETEC.ViewModel
         private async void SaveSnapshot(object param)
         {
 
-            string param1 = param.ToString().ToLower();
-            if (param1 == "savesnapshot")
+            if (param.ToString().ToLower() == "savesnapshot")
             {
                 FileDetails snapshotfiledetails = new FileDetails();
                 if (ConnectionHandler.Instance.ConnectStatus == ConnectionStatus.DEMOMODE)
@@ -1647,7 +1642,7 @@ namespace LANVETEC.ViewModel
         }
 
         /// <summary>
-        /// Only sends the request. The reply is handled in ProcessResponse1 (FAULT_SNAPSHOT), which
+        /// Only sends the request. The reply is handled in ProcessSnapshotResponse (FAULT_SNAPSHOT), which
         /// saves the data and opens the viewer. obj must be a string or null, or the cast throws.
         /// </summary>
         private void ViewSnapShot(object obj)
@@ -1830,7 +1825,7 @@ namespace LANVETEC.ViewModel
         /// Handles snapshot replies. async void with a catch-all, so failures, including failed
         /// saves, are dropped silently.
         /// </summary>
-        public async void ProcessResponse1(ECPFrameService response)
+        public async void ProcessSnapshotResponse(ECPFrameService response)
         {
             OxyPlotModel plotModel = new OxyPlotModel();
             try
@@ -2145,10 +2140,10 @@ namespace LANVETEC.ViewModel
                             FZESensorValue = HPCConverterService.RetrieveTemperature(new byte[] { payload[27], payload[26], payload[25], payload[24] }) + ApplicationDataVM.Instance.Temperature;
                             FZCSensorValue = HPCConverterService.RetrieveTemperature(new byte[] { payload[31], payload[30], payload[29], payload[28] }) + ApplicationDataVM.Instance.Temperature;
 
-                            string[] properties1 = { "EWTSensorValue", "LWTSensorValue", "RATSensorValue", "DATSensorValue"
+                            string[] sensorProperties = { "EWTSensorValue", "LWTSensorValue", "RATSensorValue", "DATSensorValue"
                             ,"DWTSensorValue","DRTSensorValue", "FZESensorValue", "FZCSensorValue"};
 
-                            foreach (string property in properties1)
+                            foreach (string property in sensorProperties)
                             {
                                 RaisePropertyChanged(property);
                             }
@@ -2196,8 +2191,8 @@ namespace LANVETEC.ViewModel
                                     break;
                             }
 
-                            string[] properties2 = { "ModelNumber", "IsHeaterAvailable", "IsHRPCircuitAvailable", "BackgroundImage" };
-                            foreach (string property in properties2)
+                            string[] modelProperties = { "ModelNumber", "IsHeaterAvailable", "IsHRPCircuitAvailable", "BackgroundImage" };
+                            foreach (string property in modelProperties)
                             {
                                 RaisePropertyChanged(property);
                             }
