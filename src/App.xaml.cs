@@ -52,7 +52,7 @@ namespace LANVETEC
                 Application.Current.Dispatcher.Invoke((Action)(() => {
                 // Dims the main page while the modal prompt is open. It is restored below whatever
                 // the answer.
-                ServiceLocator.Current.GetInstance<MainPageViewModel>().OpacityMiminum();
+                ServiceLocator.Current.GetInstance<MainPageViewModel>().OpacityMinimum();
 
                 if(CustomMessageBox.Show("Your system is connected with Wi-Fi. Do you want to connect to the HPC unit now?", "", MessageBoxButton.YesNo, 125,16) == MessageBoxResult.Yes)
                     {

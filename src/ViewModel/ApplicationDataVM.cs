@@ -13,7 +13,7 @@ namespace LANVETEC.ViewModel
     public class ApplicationDataVM : INotifyPropertyChanged
     {
         private bool appUpdateAvailable;
-        private bool internetConnetcion;
+        private bool internetConnection;
 
         public string Copyright => $"App Version {AppDataConstants.APPVERSION}\nIxdalin Thermotechnology\n© Copyright 2017";
 
@@ -23,11 +23,11 @@ namespace LANVETEC.ViewModel
         {
             get
             {
-                return internetConnetcion;
+                return internetConnection;
             }
             set
             {
-                internetConnetcion = value;
+                internetConnection = value;
                 RaisePropertyChanged("InternetConnection");
             }
         }
@@ -79,7 +79,6 @@ namespace LANVETEC.ViewModel
 
             }
         }
-        private bool updateRequired;
 
         public string Temperature
         {
@@ -117,7 +116,7 @@ namespace LANVETEC.ViewModel
         /// </summary>
         public void CheckInternetConnection()
         {
-            internetConnetcion = false;
+            internetConnection = false;
         }
 
         /// <summary>

@@ -489,7 +489,7 @@ namespace LANVETEC.ViewModel
             _navigator = navigator;
 
             _mainViewModel = ServiceLocator.Current.GetInstance<MainPageViewModel>();
-            NavigationCommand = new RelayCommand(NavigatToPage);
+            NavigationCommand = new RelayCommand(NavigateToPage);
             ConnectWifi = new RelayCommand(WifiConnect);
             Submit = new RelayCommand(Connect);
             Cancel = new RelayCommand(CancelPopUp);
@@ -562,7 +562,7 @@ namespace LANVETEC.ViewModel
                     ServiceLocator.Current.GetInstance<ConnectionHandler>().FrameOpacity = 1.0;
                     ServiceLocator.Current.GetInstance<ConnectionHandler>().OpacityBreadcrumb = 1.0;
                     ClientSocket = null;
-                    NavigatToPage("Main Page");
+                    NavigateToPage("Main Page");
                 }
                 catch (Exception)
                 {
@@ -1115,7 +1115,7 @@ namespace LANVETEC.ViewModel
         /// are saved. A string parameter is trimmed and used as the page name. Unknown names and
         /// "Connect To Unit" do nothing, and a null throws.
         /// </summary>
-        private void NavigatToPage(object name)
+        private void NavigateToPage(object name)
         {
             if (name is Window)
             {
@@ -1313,7 +1313,7 @@ namespace LANVETEC.ViewModel
             {
                 _mainViewModel.EnableConnectUnitBtn = Visibility.Collapsed;
                 _mainViewModel.IsConnected = true;
-                NavigatToPage("Main Page");
+                NavigateToPage("Main Page");
             }
             else
             {

@@ -288,8 +288,8 @@ namespace LANVETEC.ViewModel
                     {
                         const string url = "https://play.google.com/about/play-terms.html";
                         // Owner makes the modal window belong to the main window.
-                        WebBrowser pdFWindow = new WebBrowser(url) { Owner = Application.Current.MainWindow };
-                        pdFWindow.ShowDialog();
+                        WebBrowser documentWindow = new WebBrowser(url) { Owner = Application.Current.MainWindow };
+                        documentWindow.ShowDialog();
                     }
                 }));
             }
@@ -316,16 +316,16 @@ namespace LANVETEC.ViewModel
                             var url = "Ixdalin_EasyStart_Terms_and_Conditions.pdf";
                             // The file name and the "Legal" value are passed to PdfViewer as they
                             // are.
-                            PdfViewer pdFWindow = new PdfViewer(url,"Legal") { Owner = Application.Current.MainWindow };
-                            pdFWindow.ShowDialog();
+                            PdfViewer documentWindow = new PdfViewer(url,"Legal") { Owner = Application.Current.MainWindow };
+                            documentWindow.ShowDialog();
                         }
                         break;
 
                     case "Privacy":
                         {
                             var url = "Ixdalin_EasyStart_Privacy_Policy.pdf";
-                            PdfViewer pdFWindow = new PdfViewer(url, "Legal") { Owner = Application.Current.MainWindow };
-                            pdFWindow.ShowDialog();
+                            PdfViewer documentWindow = new PdfViewer(url, "Legal") { Owner = Application.Current.MainWindow };
+                            documentWindow.ShowDialog();
                         }
                         break;
                 }

@@ -244,7 +244,7 @@ namespace LANVETEC.ViewModel
                 RaisePropertyChanged();
                 // The same string is both the menu label and the command parameter. Its only
                 // values here, "Demo Mode" and "End Demo Mode", must match case labels in
-                // NavigatToPage, so each click on the mode item goes to the opposite case.
+                // NavigateToPage, so each click on the mode item goes to the opposite case.
                 ModeNameCommandParam = ModeName;
             }
         }
@@ -829,7 +829,7 @@ namespace LANVETEC.ViewModel
                 RaisePropertyChanged(nameof(MonitorUnitBackground));
                 RaisePropertyChanged(nameof(MonitorUnitTextForeground));
                 RaisePropertyChanged("EntendedMenuLabelStyleMedium");
-                RaisePropertyChanged(nameof(StyleTest));
+                RaisePropertyChanged(nameof(MonitorUnitTextStyle));
             }
         }
 
@@ -988,7 +988,7 @@ namespace LANVETEC.ViewModel
         /// LiveMonitorSubMenu setter. FindResource throws if the key is not among the application
         /// resources.
         /// </summary>
-        public Style StyleTest
+        public Style MonitorUnitTextStyle
         {
             get
             {
@@ -1186,7 +1186,7 @@ namespace LANVETEC.ViewModel
         public bool _UpdateState { get; private set; }
         public Brush _connectUnitSelected { get; private set; }
         /// <summary>
-        /// Starts true. NavigatToPage sets it to false after every call.
+        /// Starts true. NavigateToPage sets it to false after every call.
         /// </summary>
         public bool _menuIsEnabled { get; private set; } = true;
         #endregion
@@ -1194,7 +1194,7 @@ namespace LANVETEC.ViewModel
         #region RelayCommand
         /// <summary>
         /// Assigned in Initialize. It receives the page name as the command parameter and passes it
-        /// to NavigatToPage.
+        /// to NavigateToPage.
         /// </summary>
         public RelayCommand NavigationCommand { get; set; }
         /// <summary>
@@ -1406,7 +1406,7 @@ namespace LANVETEC.ViewModel
         }
 
         /// <summary>
-        /// Holds the last name passed to NavigatToPage. It is null when the argument was not a
+        /// Holds the last name passed to NavigateToPage. It is null when the argument was not a
         /// string, and a null name matches no case.
         /// </summary>
         public string PageName { get; private set; }
@@ -1470,7 +1470,7 @@ namespace LANVETEC.ViewModel
             // Each submenu setter also sets its arrow image and raises notices for its style and
             // background, so these calls prepare the arrows as well as the visibility.
             HelpSubMenu = Visibility.Collapsed;
-            NavigationCommand = new RelayCommand(NavigatToPage);
+            NavigationCommand = new RelayCommand(NavigateToPage);
             MenuCommand = new RelayCommand(MenuShow);
             // The help toggle accepts either the help MenuItem or a section name string.
             SubMenuCommandHelp = new RelayCommand(SubMenuHide);
@@ -1616,7 +1616,7 @@ namespace LANVETEC.ViewModel
 
         /// <summary>
         /// Bound as the command for MenuCommand. It does nothing, so menu opening is handled by
-        /// NavigatToPage with the "Hamburger" name.
+        /// NavigateToPage with the "Hamburger" name.
         /// </summary>
         private void MenuShow(object obj)
         {
@@ -1683,7 +1683,7 @@ namespace LANVETEC.ViewModel
         {
             // The status is read once ConnectToTarget's task has ended. There are three outcomes.
             // CONNECTED navigates to Main Page through the navigator alone, which keeps the history
-            // and headers. DEMOMODE goes through NavigatToPage, which clears the history and
+            // and headers. DEMOMODE goes through NavigateToPage, which clears the history and
             // resets the underlines. Any other status shows the error strip and, unless the call
             // came from startup, also opens the connection guide.
             if (ConnectionHandler.Instance.ConnectStatus == ConnectionStatus.CONNECTED)
@@ -1702,9 +1702,9 @@ namespace LANVETEC.ViewModel
             }
             else
             {
-                // NavigatToPage clears the history and resets the underlines, so demo mode returns
+                // NavigateToPage clears the history and resets the underlines, so demo mode returns
                 // to a root Main Page.
-                NavigatToPage("Main Page");
+                NavigateToPage("Main Page");
             }
         }
 
@@ -1748,7 +1748,7 @@ namespace LANVETEC.ViewModel
         /// <summary>
         /// To change the opacity when open the popup
         /// </summary>
-        public void OpacityMiminum()
+        public void OpacityMinimum()
         {
             // This is paired with OpacityMaximum. Every call that dims to 0.3 for a popup should
             // be followed by restoring to 1 when the popup closes.
@@ -1771,7 +1771,7 @@ namespace LANVETEC.ViewModel
         /// Navigation
         /// </summary>
         /// <param name="name"></param>
-        public void NavigatToPage(object name)
+        public void NavigateToPage(object name)
         {
             try
             {

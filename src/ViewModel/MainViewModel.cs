@@ -56,10 +56,9 @@ namespace LANVETEC.ViewModel
 
              }
         }
-        private readonly bool temp = true;
 
         
-        private string _lastupdateCheckdate = Task.FromResult(AppHelper.GetLastUpdateCheck()).Result.Result;
+        private string _lastupdateCheckdate = AppHelper.GetLastUpdateCheck().Result;
         /// <summary>
         /// Outside demo mode, each get re-reads the stored check date from AppHelper. The setter
         /// raises a change notification so bindings call this getter again and pick up the newly
@@ -75,7 +74,7 @@ namespace LANVETEC.ViewModel
                 }
                 else
                 {
-                    return Task.FromResult(AppHelper.GetLastUpdateCheck()).Result.Result;
+                    return AppHelper.GetLastUpdateCheck().Result;
                 }
 
             }

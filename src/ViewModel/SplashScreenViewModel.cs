@@ -597,8 +597,8 @@ namespace LANVETEC.ViewModel
             {
                 // The command parameter must be the legal popup itself. If it is not, Close
                 // throws, the exception is caught, and nothing else happens.
-                var obj2 = obj as LegalInformationPopup;
-                obj2.Close();
+                var legalPopup = obj as LegalInformationPopup;
+                legalPopup.Close();
                 if (CheckForUpdate())
                 {
                     NotNowCommandPopup = Visibility.Visible;

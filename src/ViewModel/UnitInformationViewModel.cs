@@ -334,7 +334,7 @@ namespace LANVETEC.ViewModel
 
         public Timer StripTimer { get; private set; }
 
-        private ProgressPopUp popWindow;
+        private ProgressPopUp progressPopup;
         private UpdateFilesWindow ImagePopUpWindow;
         #endregion
         #endregion
@@ -405,7 +405,7 @@ namespace LANVETEC.ViewModel
             {
                 // FirmwareUpdateTrigger creates a new progress popup for each flash, so this one
                 // is closed.
-                popWindow.Close();
+                progressPopup.Close();
             });
             CheckForUpdateUnitOpacity = 1;
             ServiceLocator.Current.GetInstance<MainPageViewModel>().OpacityLiveMoitor = 1;
@@ -448,17 +448,17 @@ namespace LANVETEC.ViewModel
                 // the popup below is created and shown while the polling loop keeps running on the
                 // dispatcher between message pumps of the modal popup.
                 TxRxHandler();
-                popWindow = new ProgressPopUp();
-                popWindow.Owner = Application.Current.MainWindow;
+                progressPopup = new ProgressPopUp();
+                progressPopup.Owner = Application.Current.MainWindow;
                 // ShowDialog blocks this Invoke until the popup is closed.
-                popWindow.ShowDialog();
+                progressPopup.ShowDialog();
             });
         }
         public void CloseProgresspopUp()
         {
             Application.Current.Dispatcher.Invoke(() =>
             {
-                popWindow.Close();
+                progressPopup.Close();
             });
         }
         private async void TxRxHandler()
@@ -485,17 +485,17 @@ namespace LANVETEC.ViewModel
             // ends the loop early through the error branch, so this loop has no other exit.
             while (BootloaderCommuniction.Instance.CurrentState != BootloaderCommuniction.State.SUCCESSFUL)
             {
-                string errorDecription;
+                string errorDescription;
                 // Only positive codes count as failures. Zero or negative values let the loop keep
                 // polling.
                 if (BootloaderCommuniction.Instance.ErrorCode > 0)
                 {
-                    errorDecription = "UnknownError";
+                    errorDescription = "UnknownError";
                     try
                     {
-                        if (!BootloaderError.Instance.Errors.TryGetValue(BootloaderCommuniction.Instance.ErrorCode, out errorDecription))
+                        if (!BootloaderError.Instance.Errors.TryGetValue(BootloaderCommuniction.Instance.ErrorCode, out errorDescription))
                         {
-                            errorDecription = "UnknownError";
+                            errorDescription = "UnknownError";
                         }
                     }
                     catch (Exception)
@@ -503,12 +503,12 @@ namespace LANVETEC.ViewModel
                     }
                     Application.Current.Dispatcher.Invoke(() =>
                    {
-                       popWindow.Close();
+                       progressPopup.Close();
                    });
                     CheckForUpdateUnitOpacity = 1;
                     ServiceLocator.Current.GetInstance<MainPageViewModel>().OpacityLiveMoitor = 1;
                     // The code is printed as four hex digits, so ErrorCode 26 shows as 0x001A.
-                    ErrorStrip.Show("The following error occured while flashing:\n0x" + BootloaderCommuniction.Instance.ErrorCode.ToString("X4") + "\t" + errorDecription, 20000);
+                    ErrorStrip.Show("The following error occured while flashing:\n0x" + BootloaderCommuniction.Instance.ErrorCode.ToString("X4") + "\t" + errorDescription, 20000);
                     // These resets undo the dimming from ListFirmware so the main page is usable
                     // again after a failed flash.
                     isBootModeSet = false;

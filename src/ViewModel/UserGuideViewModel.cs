@@ -248,7 +248,7 @@ namespace LANVETEC.ViewModel
         public bool _isUserGuideShowFromExtendedMenu { get; private set; }
         public void GoToPreviousPage()
         {
-            CommonServiceLocator.ServiceLocator.Current.GetInstance<MainPageViewModel>().NavigatToPage("Back");
+            CommonServiceLocator.ServiceLocator.Current.GetInstance<MainPageViewModel>().NavigateToPage("Back");
         }
         /// <summary>
         /// History is cleared before navigating, so "Back" cannot return into the guide. The header
