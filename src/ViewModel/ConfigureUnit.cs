@@ -38,7 +38,7 @@ namespace LANVETEC.ViewModel
         public bool Can_compressor_be_reseted;
         private readonly IModernNavigator _navigator;
         public bool ActivateDemoModeLabel;
-        private List<bool> resultTemp;
+        private List<bool> validEntries;
 
 
         public System.Windows.Visibility FrezeProtectEntryPlaceHolderVisibility
@@ -1579,14 +1579,13 @@ namespace LANVETEC.ViewModel
         private bool GetValidEntries()
         {
             IsValidEntry = false;
-            List<bool> allEntriesValidationTemp = Instance.EntriesList.Select(x => x.IsValid).ToList();
-            resultTemp = new List<bool>();
-            List<bool> valid = new List<bool>();
-            for (int i = 0; i <= allEntriesValidationTemp.Count - 1; i++)
+            List<bool> entryValidity = Instance.EntriesList.Select(x => x.IsValid).ToList();
+            validEntries = new List<bool>();
+            for (int i = 0; i <= entryValidity.Count - 1; i++)
             {
-                if (allEntriesValidationTemp[i])
+                if (entryValidity[i])
                 {
-                    resultTemp.Add(allEntriesValidationTemp[i]);
+                    validEntries.Add(entryValidity[i]);
                 }
             }
             foreach (NumericTextBox entry in Instance.EntriesList)
@@ -1603,7 +1602,7 @@ namespace LANVETEC.ViewModel
                 }
             }
 
-            IsValidEntry = resultTemp.Count < 16 ? false : true;
+            IsValidEntry = validEntries.Count >= 16;
             return IsValidEntry;
         }
 

@@ -280,11 +280,11 @@ namespace LANVETEC.ViewModel
 
                                 // Reloads from the selected folder. If the reload returns null,
                                 // the previous file list stays on screen.
-                                var rfilesList = await FileHandlingService.GetSnapshotFiles(SelectedFolder);
+                                var filesList = await FileHandlingService.GetSnapshotFiles(SelectedFolder);
 
-                                if (rfilesList != null)
+                                if (filesList != null)
                                 {
-                                    Files = new System.Collections.ObjectModel.ObservableCollection<BRIVONORFile>(rfilesList);
+                                    Files = new System.Collections.ObjectModel.ObservableCollection<BRIVONORFile>(filesList);
                                     FilteredFiles = Files;
                                 }
                                 ResetProperties();
@@ -301,11 +301,11 @@ namespace LANVETEC.ViewModel
                                 // The snapshot view lists files from the device folder in
                                 // currentFolderName, not from SelectedFolder, so the reload uses
                                 // that name.
-                                var viewsnapshotfilesList = await FileHandlingService.GetSnapshotFiles(currentFolderName);
+                                var filesList = await FileHandlingService.GetSnapshotFiles(currentFolderName);
 
-                                if (viewsnapshotfilesList != null)
+                                if (filesList != null)
                                 {
-                                    Files = new System.Collections.ObjectModel.ObservableCollection<BRIVONORFile>(viewsnapshotfilesList);
+                                    Files = new System.Collections.ObjectModel.ObservableCollection<BRIVONORFile>(filesList);
                                     FilteredFiles = Files;
                                 }
                                 ResetProperties();

@@ -30,7 +30,6 @@ namespace LANVETEC.ViewModel
 
         public bool _isChecked { get; private set; }
 
-        private RelayCommand _deleteCommand;
 
         public bool _HitEye;
         public bool _HitRename;
@@ -38,7 +37,7 @@ namespace LANVETEC.ViewModel
         /// <summary>
         /// Holds the checked-sensor count seen at the last list checkbox click.
         /// </summary>
-        private int tempcount;
+        private int checkedCount;
         public UnitDataManagement()
         {
             // All three actions start dimmed to match an empty selection.
@@ -418,11 +417,11 @@ namespace LANVETEC.ViewModel
             else
             {
                 // The sensor list is rebuilt with every box cleared, and the action state below
-                // follows its count. For example, tempcount 1 turns on view, rename and delete,
+                // follows its count. For example, checkedCount 1 turns on view, rename and delete,
                 // while 0 or 8 dims all three.
                 SensorListAdd(false);
-                tempcount = SensorList.Count(x => x.IsChecked == true);
-                if (tempcount == 1)
+                checkedCount = SensorList.Count(x => x.IsChecked == true);
+                if (checkedCount == 1)
                 {
                     OpacityDataManagementEye = 3;
                     OpacityDataManagementDelete = 3;
@@ -431,7 +430,7 @@ namespace LANVETEC.ViewModel
                     HitRename = true;
                     HitEye = true;
                 }
-                else if (tempcount > 1 && tempcount < 8)
+                else if (checkedCount > 1 && checkedCount < 8)
                 {
                     OpacityDataManagementEye = 0.2;
                     OpacityDataManagementDelete = 3;
@@ -440,7 +439,7 @@ namespace LANVETEC.ViewModel
                     HitRename = false;
                     HitEye = false;
                 }
-                else if (tempcount == 0)
+                else if (checkedCount == 0)
                 {
                     OpacityDataManagementEye = 0.2;
                     OpacityDataManagementDelete = 0.2;
@@ -449,7 +448,7 @@ namespace LANVETEC.ViewModel
                     HitRename = false;
                     HitEye = false;
                 }
-                else if (tempcount == 8)
+                else if (checkedCount == 8)
                 {
                     OpacityDataManagementEye = 0.2;
                     OpacityDataManagementDelete = 0.2;
@@ -506,7 +505,7 @@ namespace LANVETEC.ViewModel
             int c = SensorList?.Count(x => x.IsChecked == true) ?? 0;
             if (c == 1)
             {
-                tempcount = c;
+                checkedCount = c;
                 OpacityDataManagementEye = 3;
                 OpacityDataManagementDelete = 3;
                 OpacityDataManagementRename = 3;
@@ -516,7 +515,7 @@ namespace LANVETEC.ViewModel
             }
             else if (c > 1)
             {
-                tempcount = c;
+                checkedCount = c;
                 OpacityDataManagementEye = 0.2;
                 OpacityDataManagementDelete = 3;
                 OpacityDataManagementRename = 0.2;
@@ -527,7 +526,7 @@ namespace LANVETEC.ViewModel
             }
             else if (c == 0)
             {
-                tempcount = c;
+                checkedCount = c;
                 OpacityDataManagementEye = 0.2;
                 OpacityDataManagementDelete = 0.2;
                 OpacityDataManagementRename = 0.2;
@@ -540,7 +539,7 @@ namespace LANVETEC.ViewModel
             // 1 branch. Then it ticks the select-all box, because all eight sensors are checked.
             if (c == 8)
             {
-                tempcount = c;
+                checkedCount = c;
                 IsChecked = SensorList.All(x => x.IsChecked == true);
             }
         }
