@@ -49,7 +49,7 @@ namespace LANVETEC
         {
             if (e.IsConnected && ConnectionHandler.Instance.ConnectStatus != ConnectionStatus.DEMOMODE)
             {
-                Application.Current.Dispatcher.Invoke((Action)(() => {
+                Application.Current.Dispatcher.Invoke(() => {
                 // Dims the main page while the modal prompt is open. It is restored below whatever
                 // the answer.
                 ServiceLocator.Current.GetInstance<MainPageViewModel>().OpacityMinimum();
@@ -60,14 +60,14 @@ namespace LANVETEC
                     }
                    
                 ServiceLocator.Current.GetInstance<MainPageViewModel>().OpacityMaximum();
-                }));
+                });
             }
             else
             {
                 // A lost network is handled only while the unit is connected.
                 if(!e.IsConnected && ConnectionHandler.Instance.ConnectStatus == ConnectionStatus.CONNECTED)
                 {
-                    Application.Current.Dispatcher.Invoke((Action)(() => {
+                    Application.Current.Dispatcher.Invoke(() => {
                     ServiceLocator.Current.GetInstance<MainPageViewModel>().DisconnectFromUnit();
                     if (!GlobalData.IsFlashing)
                     {
@@ -78,10 +78,9 @@ namespace LANVETEC
                         // The flag is cleared before the dialog opens, so a later drop shows the
                         // error strip instead of a second flash error.
                         GlobalData.IsFlashing = false;
-                        ErrorMessageBox c = new View.Popups.ErrorMessageBox("Flash Error", "Flash failed due to lost connection with Heat Pump. Please reestablish the connection with the Heat Pump and flash again.", "OK");
-                        c.ShowDialog();
+                        new ErrorMessageBox("Flash Error", "Flash failed due to lost connection with Heat Pump. Please reestablish the connection with the Heat Pump and flash again.", "OK").ShowDialog();
                     }
-                }));
+                });
 
                 }
             }

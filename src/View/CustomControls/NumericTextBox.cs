@@ -402,11 +402,11 @@ namespace LANVETEC.View.CustomControls
                 }
                 ConfigureUnit.Instance.EntriesList.Select(x => x.IsValid).ToList<bool>();
 
-                double vvalue = 0;
+                double number = 0;
                 try
                 {
                     if (value.Length > 0)
-                        vvalue = Convert.ToDouble(value);
+                        number = Convert.ToDouble(value);
                 }
                 catch (Exception ee)
                 {
@@ -417,10 +417,10 @@ namespace LANVETEC.View.CustomControls
                 // Negative Celsius values get the range check here first, since the step branch
                 // below skips it; with Min at -10, -15 fails here even though it is a multiple of
                 // 5.
-                if (vvalue < 0 && ServiceLocator.Current.GetInstance<ConfigureUnit>().Desired.TemperatureUnit == true)
+                if (number < 0 && ServiceLocator.Current.GetInstance<ConfigureUnit>().Desired.TemperatureUnit == true)
                 {
                     ConfigureUnit.Instance.EntriesList.Select(x => x.IsValid).ToList<bool>();
-                    if (vvalue < Min || vvalue > Max)
+                    if (number < Min || number > Max)
                     {
                         IsValid = false;
                         IsSameEntry = false;
@@ -432,9 +432,9 @@ namespace LANVETEC.View.CustomControls
                 // Interval only switches the step rule on, and the step is fixed at 5, so 25
                 // passes and 27 fails. Values on this path must also lie within Min and Max, while
                 // zero falls through to the range check below.
-                if (Interval > 0 && vvalue != 0)
+                if (Interval > 0 && number != 0)
                 {
-                    if (vvalue % 5 != 0 || vvalue < Min || vvalue > Max)
+                    if (number % 5 != 0 || number < Min || number > Max)
                     {
                         IsValid = false;
                         IsSameEntry = false;
@@ -445,7 +445,7 @@ namespace LANVETEC.View.CustomControls
                 }
                 else
                 {
-                    if (vvalue < Min || vvalue > Max)
+                    if (number < Min || number > Max)
                     {
                         IsValid = false;
                         IsSameEntry = false;
@@ -472,12 +472,11 @@ namespace LANVETEC.View.CustomControls
                 {
                     case "CustomSerialNumber":
                         String pat = @"^[0-9-]+$";
-                        string st = value;
                         // A serial number is 26 characters of digits and hyphens, with exactly
                         // three hyphens at indexes 4, 8 and 15, e.g. 1234-567-890123-4567890123.
-                        if (st.Length == 26 && Regex.IsMatch(st, pat))
+                        if (value.Length == 26 && Regex.IsMatch(value, pat))
                         {
-                            char[] arr = st.ToCharArray();
+                            char[] arr = value.ToCharArray();
                             if (arr.Count(r => r == '-') == 3 && arr.GetValue(4).ToString() == "-" && arr.GetValue(8).ToString() == "-" && arr.GetValue(15).ToString() == "-")
                             {
                                 IsValid = true;
@@ -505,13 +504,12 @@ namespace LANVETEC.View.CustomControls
                         break;
                     case "customModelNumber":
                         string pat1 = @"^[a-zA-Z0-9-]+$";
-                        string st1 = value;
                         // A model number is 40 letters, digits or hyphens, with exactly three
                         // hyphens at indexes 5, 10 and 17, giving groups of 5, 4, 6 and 22
                         // characters.
-                        if (st1.Length == 40 && Regex.IsMatch(st1, pat1))
+                        if (value.Length == 40 && Regex.IsMatch(value, pat1))
                         {
-                            char[] arr = st1.ToCharArray();
+                            char[] arr = value.ToCharArray();
                             if (arr.Count(r => r == '-') == 3 && arr.GetValue(5).ToString() == "-" && arr.GetValue(10).ToString() == "-" && arr.GetValue(17).ToString() == "-")
                             {
                                 IsValid = true;

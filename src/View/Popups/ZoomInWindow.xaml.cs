@@ -27,13 +27,10 @@ namespace LANVETEC.View.Popups
             this.Close();
             // Both MainPageViewModel and HPCDataTransfer hold a live monitor opacity, so each is
             // reset to 1; resetting only one leaves part of the screen dimmed.
-            var mainPageViewModel = CommonServiceLocator.ServiceLocator.Current.GetInstance<MainPageViewModel>();
-            mainPageViewModel.OpacityLiveMoitor = 1;
-            var Hpc = CommonServiceLocator.ServiceLocator.Current.GetInstance<HPCDataTransfer>();
-            Hpc.OpacityLiveMoitor = 1;
-            var ConnectionHandlerViewModel = CommonServiceLocator.ServiceLocator.Current.GetInstance<ConnectionHandler>();
+            CommonServiceLocator.ServiceLocator.Current.GetInstance<MainPageViewModel>().OpacityLiveMoitor = 1;
+            CommonServiceLocator.ServiceLocator.Current.GetInstance<HPCDataTransfer>().OpacityLiveMoitor = 1;
             // The breadcrumb opacity is separate and is restored on its own.
-            ConnectionHandlerViewModel.OpacityBreadcrumb = 1;
+            CommonServiceLocator.ServiceLocator.Current.GetInstance<ConnectionHandler>().OpacityBreadcrumb = 1;
         }
     }
 }
