@@ -75,12 +75,12 @@ namespace LANVETEC.Service
             if (!IsWiFiAccessable)
             {
                 WifiNotAccessable = true;
-                // A new empty collection is returned here, not wifiItems, so the previously listed
-                // networks are left as they were.
+                // A new empty collection is returned here, not wifiItems, so the previously
+                // listed networks are left as they were.
                 return new ObservableCollection<WifiItem>();
             }
-            // Matches are appended to wifiItems and never removed, so a network seen in an earlier scan
-            // stays listed after it goes out of range.
+            // Matches are appended to wifiItems and never removed, so a network seen in an
+            // earlier scan stays listed after it goes out of range.
             foreach (string ss in ScanWiFi())
             {
                 WifiItem wifiItem = new WifiItem { SSID = ss };

@@ -1642,8 +1642,9 @@ namespace LANVETEC.ViewModel
         }
 
         /// <summary>
-        /// Only sends the request. The reply is handled in ProcessSnapshotResponse (FAULT_SNAPSHOT), which
-        /// saves the data and opens the viewer. obj must be a string or null, or the cast throws.
+        /// Only sends the request. The reply is handled in ProcessSnapshotResponse
+        /// (FAULT_SNAPSHOT), which saves the data and opens the viewer. obj must be a string or
+        /// null, or the cast throws.
         /// </summary>
         private void ViewSnapShot(object obj)
         {

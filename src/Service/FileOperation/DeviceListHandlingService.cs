@@ -39,8 +39,8 @@ namespace LANVETEC.Service.FileOperation
                 for (int i = 0; i < deviceList.Count; i++)
                 {
                     // One entry per serialized dictionary. XmlWriter does not indent by default,
-                    // so each entry stays on one line, and ReadDictionaryFromFileLines can parse the
-                    // file line by line.
+                    // so each entry stays on one line, and ReadDictionaryFromFileLines can parse
+                    // the file line by line.
                     SerializableDictionary<string, string> tempDict = new SerializableDictionary<string, string>();
                     var keyValuePair = deviceList.ElementAtOrDefault(i);
                     tempDict.Add(keyValuePair.Key, keyValuePair.Value);
