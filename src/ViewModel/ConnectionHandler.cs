@@ -1030,10 +1030,10 @@ namespace LANVETEC.ViewModel
                 // dropped without effect.
                 if (result != null && result.Length > 4 && responseStatus == ResponseForCommand.WaitingForResponse)
                 {
-                    // The first byte selects the parser: 252 for ECP frames, 1 for bootloader
-                    // frames. Error frames and CRC failures leave RxFrameValid false, so resends
-                    // continue as if nothing had arrived.
-                    if (result[0] == 252)
+                    // The first byte selects the parser: the sync byte for ECP frames, SOH for
+                    // bootloader frames. Error frames and CRC failures leave RxFrameValid false, so
+                    // resends continue as if nothing had arrived.
+                    if (result[0] == ECPFrameService.SYNC_SIGNAL)
                     {
                         ECPFrameService receivedFrame = null;
                         try
@@ -1052,7 +1052,7 @@ namespace LANVETEC.ViewModel
 
                         }
                     }
-                    else if (result[0] == 1)
+                    else if (result[0] == BootloaderFrameService.SOH)
                     {
                         try
                         {
@@ -1085,13 +1085,13 @@ namespace LANVETEC.ViewModel
                     RxFrameValid = false;
                     // The no-response handler is chosen by the first byte of the last frame sent,
                     // and it receives the frame last taken from that queue.
-                    if (TxData[0] == 252)
+                    if (TxData[0] == ECPFrameService.SYNC_SIGNAL)
                     {
                      
                             ProcessMessage.ProcessNoResponse(ecpMessage);
 
                     }
-                    else if(TxData[0] == 1)
+                    else if(TxData[0] == BootloaderFrameService.SOH)
                     {                        
                         BootloaderCommuniction.Instance.ProcessBootloaderNoResponse(bootMessage);
                     }
